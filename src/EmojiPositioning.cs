@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Values are implicit, so reordering changes their underlying integers.
+/// </summary>
+public enum EmojiPositioning {
+    start,
+    end,
+    spitRelease
+}

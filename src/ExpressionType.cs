@@ -1,0 +1,8 @@
+using UnityEngine;
+/// <summary>
+/// Values are implicit, so reordering changes their underlying integers.
+/// </summary>
+public enum ExpressionType {
+    happy,
+    excited
+}

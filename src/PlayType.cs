@@ -1,0 +1,9 @@
+using UnityEngine;
+/// <summary>
+/// Values are implicit, so reordering changes their underlying integers.
+/// </summary>
+public enum PlayType {
+    story,
+    replay,
+    challenge
+}
