@@ -23,7 +23,7 @@ public class ArrowHider : MonoBehaviour
 	/// Arrows hide during any drag and are rechecked only once swiping is idle.
 	/// </summary>
 	void HandleDragStateChange(SwipeWorlds.State newState) {
-		if (newState == SwipeWorlds.State.idle) {
+		if (newState == SwipeWorlds.State.relaxed) {
 			CheckLeftRightArrow();
 		}
 		else {

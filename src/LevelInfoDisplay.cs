@@ -1,7 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using LevelStats = LevelProgress.LevelStats;
 
 /// <summary>
 /// Side panel for the selected level: preview, number, stats, gems and the challenge toggle.

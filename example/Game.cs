@@ -1,0 +1,53 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Example
+{
+    /// <summary>
+    /// The host's start: registers a build action per scene, then loads Main as the player would.
+    /// The level-side scene files add theirs by implementing RegisterLevelScenes.
+    /// </summary>
+    public static partial class Game
+    {
+        /// <summary>
+        /// Starts the game afresh: every object of an earlier boot goes, progress and settings are
+        /// read from dataDir (when given) and Main is loaded (its Start runs on the first frame).
+        /// </summary>
+        public static void Boot(string dataDir = null)
+        {
+            Host.Reset();
+            // A new process starts with no handlers on the game's static events.
+            foreach (Type type in typeof(SceneLoader).Assembly.GetTypes())
+            {
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    if (typeof(Delegate).IsAssignableFrom(field.FieldType) && !type.ContainsGenericParameters)
+                    {
+                        field.SetValue(null, null);
+                    }
+                }
+            }
+            if (dataDir != null)
+            {
+                Application.persistentDataPath = dataDir;
+            }
+            // The engine's own layers (Default, Ignore Raycast, UI) are there; the game's follow.
+            string[] layers = { "Ground", "Deadly", "OneWay", "Water", "Item", "Bubble", "Canvas" };
+            layers.CopyTo(Host.layerNames, 8);
+            Assets.Create();
+            Host.RegisterScene("Main", MainScene.Build);
+            Host.RegisterScene("Splash", SplashScene.Build);
+            Host.RegisterScene("Menu", MenuScene.Build);
+            Host.RegisterScene("Settings", SettingsScene.Build);
+            RegisterLevelScenes();
+            SceneManager.LoadScene("Main");
+        }
+
+        /// <summary>
+        /// Registers LevelSelect, Level, Base, Pause, Completion, Comic and Builder.
+        /// </summary>
+        static partial void RegisterLevelScenes();
+    }
+}

@@ -1,0 +1,103 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// Holds the pack of all worlds: the saved file when there is one, else the shipped levels.
+/// Every change is written to the saved file at once.
+/// </summary>
+public static class BlueprintHolder
+{
+    const string FileName = "levels.json";
+
+    static WorldPack _pack;
+    static string _loadedPath;
+
+    /// <summary>
+    /// Loads on first use, and again when the data folder has changed.
+    /// </summary>
+    static List<World> worlds
+    {
+        get
+        {
+            if (_loadedPath != Application.persistentDataPath)
+            {
+                _loadedPath = Application.persistentDataPath;
+                string path = Path.Combine(_loadedPath, FileName);
+                string json = File.Exists(path) ? File.ReadAllText(path) : Resources.Load<TextAsset>("levels").text;
+                _pack = JsonUtility.FromJson<WorldPack>(json);
+            }
+            return _pack.worlds;
+        }
+    }
+
+    public static int worldCount => worlds.Count;
+
+    /// <summary>
+    /// Levels per world, counted afresh on each read.
+    /// </summary>
+    public static int[] levelCount => worlds.Select(w => w.blueprints.Count).ToArray();
+
+    public static WorldInfo GetWorldInfo(int worldNum)
+    {
+        return worlds[worldNum].worldInfo;
+    }
+
+    /// <summary>
+    /// The pack's own blueprint, so edits to it are kept until the next load.
+    /// </summary>
+    public static Blueprint GetBlueprint(LevelInfo levelInfo)
+    {
+        return worlds[levelInfo.worldNum].blueprints[levelInfo.levelNum];
+    }
+
+    public static bool DoesLevelExist(LevelInfo levelInfo)
+    {
+        return levelInfo.worldNum >= 0 && levelInfo.worldNum < worldCount
+            && levelInfo.levelNum >= 0 && levelInfo.levelNum < worlds[levelInfo.worldNum].blueprints.Count;
+    }
+
+    public static void SwapBlueprints(LevelInfo a, LevelInfo b)
+    {
+        Blueprint blueprint = GetBlueprint(a);
+        worlds[a.worldNum].blueprints[a.levelNum] = GetBlueprint(b);
+        worlds[b.worldNum].blueprints[b.levelNum] = blueprint;
+        Save();
+    }
+
+    public static void DeleteBlueprint(LevelInfo levelInfo)
+    {
+        worlds[levelInfo.worldNum].blueprints.RemoveAt(levelInfo.levelNum);
+        Save();
+    }
+
+    /// <summary>
+    /// Appends the level at the end of the other world.
+    /// </summary>
+    public static void MoveBlueprintToWorld(LevelInfo levelInfo, int worldNum)
+    {
+        Blueprint blueprint = GetBlueprint(levelInfo);
+        worlds[levelInfo.worldNum].blueprints.RemoveAt(levelInfo.levelNum);
+        worlds[worldNum].blueprints.Add(blueprint);
+        Save();
+    }
+
+    /// <summary>
+    /// Inserts a deep copy right after the original.
+    /// </summary>
+    public static void DuplicateBlueprint(LevelInfo levelInfo)
+    {
+        Blueprint copy = JsonUtility.FromJson<Blueprint>(JsonUtility.ToJson(GetBlueprint(levelInfo)));
+        worlds[levelInfo.worldNum].blueprints.Insert(levelInfo.levelNum + 1, copy);
+        Save();
+    }
+
+    /// <summary>
+    /// Writes the whole pack to the saved file.
+    /// </summary>
+    public static void Save()
+    {
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, FileName), JsonUtility.ToJson(_pack));
+    }
+}

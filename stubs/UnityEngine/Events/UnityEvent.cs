@@ -1,0 +1,60 @@
+// Stand-in for the Unity engine (not rebuilt): UnityEvent and UnityAction; listeners really fire.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    /// <summary>
+    /// Listeners called in the order added; a copy of the list is walked, so a listener may add or
+    /// remove others while it runs. Listeners on destroyed objects are skipped.
+    /// </summary>
+    public abstract class UnityEventBase<TAction> where TAction : Delegate
+    {
+        private List<TAction> _listeners = new List<TAction>();
+
+        public void AddListener(TAction call)
+        {
+            _listeners.Add(call);
+        }
+
+        public void RemoveListener(TAction call)
+        {
+            _listeners.RemoveAll(l => l.Equals(call));
+        }
+
+        public void RemoveAllListeners()
+        {
+            _listeners.Clear();
+        }
+
+        protected List<TAction> Calls()
+        {
+            return _listeners.FindAll(l => !(l.Target is Object o && o == null));
+        }
+    }
+
+    public class UnityEvent : UnityEventBase<UnityAction>
+    {
+        public void Invoke()
+        {
+            foreach (UnityAction call in Calls())
+            {
+                call();
+            }
+        }
+    }
+
+    public class UnityEvent<T0> : UnityEventBase<UnityAction<T0>>
+    {
+        public void Invoke(T0 arg0)
+        {
+            foreach (UnityAction<T0> call in Calls())
+            {
+                call(arg0);
+            }
+        }
+    }
+}
