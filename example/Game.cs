@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -18,14 +19,16 @@ namespace Example
         public static void Boot(string dataDir = null)
         {
             Host.Reset();
-            // A new process starts with no handlers on the game's static events.
+            // A new process starts with the game's static fields as their initializers leave them:
+            // empty collections, no event handlers, singletons or timestamps of an earlier boot.
             foreach (Type type in typeof(SceneLoader).Assembly.GetTypes())
             {
-                foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (typeof(Delegate).IsAssignableFrom(field.FieldType) && !type.ContainsGenericParameters)
+                    if (!field.IsLiteral && !field.IsInitOnly && !type.ContainsGenericParameters)
                     {
-                        field.SetValue(null, null);
+                        object value = field.GetValue(null);
+                        field.SetValue(null, value is ICollection && !(value is Array) ? Activator.CreateInstance(value.GetType()) : null);
                     }
                 }
             }

@@ -14,10 +14,15 @@ public class AnalyticsManager : MonoBehaviour
 	void Awake()
 	{
 		instance = this;
-		// Static events are subscribed and never removed; a second instance would report twice.
 		InSceneLevel.OnStartNewLevel += HandleStartNewLevel;
 		Bubble.OnDie += HandleDie;
 		ProgressLoaderSaver.OnCompleteLevel += HandleComplete;
+	}
+	void OnDestroy()
+	{
+		InSceneLevel.OnStartNewLevel -= HandleStartNewLevel;
+		Bubble.OnDie -= HandleDie;
+		ProgressLoaderSaver.OnCompleteLevel -= HandleComplete;
 	}
 	void HandleStartNewLevel()
 	{

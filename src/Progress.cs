@@ -27,6 +27,12 @@ public class Progress : MonoBehaviour
         InSceneComic.OnSetVisible += HandleLoadComic;
     }
 
+    private void OnDestroy()
+    {
+        ComicLoader.OnComicProgressionReady -= HandleComicProgressionReady;
+        InSceneComic.OnSetVisible -= HandleLoadComic;
+    }
+
     private void Update()
     {
         switch (_state)

@@ -158,7 +158,7 @@ public static class ProgressLoaderSaver
                 LevelProgress levelProgress = data.Get(new LevelInfo(w, i));
                 if (!levelProgress.levelStats.isCompleted)
                     levelProgress.levelStats = new LevelStats(true);
-                    }
+            }
         }
         Save(data);
     }

@@ -16,9 +16,11 @@ public class StatsSpawner : MonoBehaviour {
 	private List<StatsCard> _statsCards = new List<StatsCard>();
 
 	private void Awake() {
-		// Subscribes without ever unsubscribing, so the handler stays registered after this object
-		// is destroyed.
 		InSceneMenu.OnSetVisible += Draw;
+	}
+
+	private void OnDestroy() {
+		InSceneMenu.OnSetVisible -= Draw;
 	}
 
 	private void Draw() {

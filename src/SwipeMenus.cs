@@ -41,8 +41,12 @@ public class SwipeMenus : MonoBehaviour, IInitializePotentialDragHandler, IBegin
 		// Page n sits at x = -n·width, so startPosition 1 opens on the second page.
 		_targetPosition = new Vector2(-startPosition * xIntervals, _rectTransform.anchoredPosition.y);
 		_rectTransform.anchoredPosition = _targetPosition;
-		// Subscribes to a static event without unsubscribing.
 		ScrollWheelTile.OnPress += HandleTilePress;
+	}
+
+	private void OnDestroy()
+	{
+		ScrollWheelTile.OnPress -= HandleTilePress;
 	}
 
 	private void HandleTilePress(int placement)

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (not rebuilt): the host-facing player loop the start and the tests call.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine.SceneManagement;
@@ -187,10 +186,10 @@ namespace UnityEngine
     {
         static string _persistentDataPath;
 
-        /// <summary>Host-facing setter; by default a folder under the user's local application data.</summary>
+        /// <summary>Host-facing setter; by default a folder under the user's local application data. It exists once read, as the engine makes it.</summary>
         public static string persistentDataPath
         {
-            get => _persistentDataPath ??= Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "PuzzleGame");
+            get => Directory.CreateDirectory(_persistentDataPath ??= Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "PuzzleGame")).FullName;
             set => _persistentDataPath = value;
         }
 

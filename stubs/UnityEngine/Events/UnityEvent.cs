@@ -38,12 +38,33 @@ namespace UnityEngine.Events
 
     public class UnityEvent : UnityEventBase<UnityAction>
     {
+        private List<PersistentCall> _persistentCalls = new List<PersistentCall>();
+
+        /// <summary>
+        /// Host-facing: a listener as a scene file keeps it, a component's method with a fixed
+        /// argument; a copy of the object calls its own component. These run before added ones.
+        /// </summary>
+        public void AddPersistentListener<T>(UnityAction<T> call, T argument)
+        {
+            _persistentCalls.Add(new PersistentCall { call = call, argument = argument });
+        }
+
         public void Invoke()
         {
+            foreach (PersistentCall persistentCall in _persistentCalls.FindAll(p => !(p.call.Target is Object o && o == null)))
+            {
+                persistentCall.call.DynamicInvoke(persistentCall.argument);
+            }
             foreach (UnityAction call in Calls())
             {
                 call();
             }
+        }
+
+        private class PersistentCall
+        {
+            public Delegate call;
+            public object argument;
         }
     }
 
