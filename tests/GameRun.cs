@@ -12,7 +12,7 @@ using Xunit;
 /// </summary>
 sealed class GameRun : IDisposable
 {
-    public readonly string dir = Directory.CreateTempSubdirectory("game-test-").FullName;
+    readonly string _dir = Directory.CreateTempSubdirectory("game-test-").FullName;
     readonly StringWriter _out = new StringWriter();
     readonly TextWriter _console = Console.Out;
     readonly CommandRunner _runner;
@@ -29,7 +29,7 @@ sealed class GameRun : IDisposable
     /// </summary>
     public void Boot()
     {
-        Game.Boot(dir);
+        Game.Boot(_dir);
     }
 
     /// <summary>
@@ -48,6 +48,6 @@ sealed class GameRun : IDisposable
     public void Dispose()
     {
         Console.SetOut(_console);
-        Directory.Delete(dir, true);
+        Directory.Delete(_dir, true);
     }
 }

@@ -106,8 +106,9 @@ public class LevelTests
         }
         game.Boot();
         game.Do("wait 1.5\nclick Play\nwait 2");
-        string locked = string.Join(" ", Object.FindObjectsOfType<LevelButton>()
-            .Where(b => b.lockedImage.enabled).Select(b => b.levelInfo.ToString()).OrderBy(s => s));
+        LevelButton[] buttons = Object.FindObjectsOfType<LevelButton>();
+        Assert.Equal(8, buttons.Length);
+        string locked = string.Join(" ", buttons.Where(b => b.lockedImage.enabled).Select(b => b.levelInfo.ToString()).OrderBy(s => s));
         Assert.Equal("2-1 2-2", locked);
     }
 
