@@ -39,14 +39,6 @@ namespace UnityEngine
         }
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public class RangeAttribute : Attribute
-    {
-        public RangeAttribute(float min, float max)
-        {
-        }
-    }
-
     [AttributeUsage(AttributeTargets.Class)]
     public class CreateAssetMenuAttribute : Attribute
     {
@@ -58,15 +50,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class)]
     public class ExecuteInEditMode : Attribute
     {
-    }
-
-    /// <summary>AddComponent adds the named components first when the object lacks them.</summary>
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public class RequireComponent : Attribute
-    {
-        public readonly Type[] types;
-        public RequireComponent(Type type) => types = new[] { type };
-        public RequireComponent(Type type, Type type2) => types = new[] { type, type2 };
     }
 
     public enum Space

@@ -66,10 +66,6 @@ namespace UnityEngine
         {
             if (type == typeof(RectTransform))
                 return transform as RectTransform ?? Engine.MakeRectTransform(this);
-            foreach (RequireComponent r in type.GetCustomAttributes<RequireComponent>(true))
-                foreach (Type t in r.types)
-                    if (GetComponent(t) == null)
-                        AddComponent(t);
             var c = (Component)Activator.CreateInstance(type, true);
             Serializer.InitFields(c, 0);
             Engine.Attach(this, c);

@@ -17,9 +17,6 @@ namespace UnityEngine
         /// <summary>The folder Resources.Load reads.</summary>
         public static string resourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
 
-        /// <summary>Raised by Reset after every object is gone, for the other stand-ins' own state.</summary>
-        internal static event Action OnReset;
-
         static string[] DefaultLayers()
         {
             var names = new string[32];
@@ -72,7 +69,6 @@ namespace UnityEngine
                     foreach (Component other in cam._gameObject._components.ToArray())
                         if (!other._destroyed && other._enableCalled)
                             Engine.Send(other, "OnPostRender");
-            ResumeCoroutines(2);
             Engine.FlushDestroyQueue();
         }
 
@@ -131,7 +127,6 @@ namespace UnityEngine
             Input.Reset();
             Random.InitState(0);
             PlayerPrefs.Forget();
-            OnReset?.Invoke();
         }
     }
 

@@ -25,19 +25,6 @@ namespace UnityEngine
             return co;
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && routine.owner == this)
-                routine.Stop();
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine co in _coroutines.ToArray())
-                if (co.routine == routine)
-                    co.Stop();
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine co in _coroutines.ToArray())
@@ -74,7 +61,7 @@ namespace UnityEngine
             Engine.coroutines.Remove(this);
         }
 
-        /// <summary>True when its wait is over in the coroutine phase of the frame (fixed: after a fixed step; endOfFrame: at the frame's end).</summary>
+        /// <summary>True when its wait is over in the coroutine phase of the frame (fixed: after a fixed step).</summary>
         internal bool IsReady(int phase)
         {
             if (done)
@@ -83,8 +70,6 @@ namespace UnityEngine
             {
                 case WaitForFixedUpdate _:
                     return phase == 1;
-                case WaitForEndOfFrame _:
-                    return phase == 2;
                 case Coroutine c:
                     return phase == 0 && c.done;
                 case WaitForSeconds _:
@@ -155,10 +140,6 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
     /// <summary>Waits while keepWaiting is true (checked once a frame in the coroutine phase).</summary>
     public abstract class CustomYieldInstruction : YieldInstruction, IEnumerator
     {
@@ -182,13 +163,6 @@ namespace UnityEngine
         readonly Func<bool> _predicate;
         public WaitUntil(Func<bool> predicate) => _predicate = predicate;
         public override bool keepWaiting => !_predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> _predicate;
-        public WaitWhile(Func<bool> predicate) => _predicate = predicate;
-        public override bool keepWaiting => _predicate();
     }
 
     /// <summary>A finished scene load or unload; a `yield return` of it waits one frame.</summary>

@@ -42,7 +42,6 @@ namespace UnityEngine.SceneManagement
 
         public static int sceneCount => loaded.Count;
         public static Scene GetSceneAt(int index) => new Scene(loaded[index]);
-        public static Scene GetActiveScene() => new Scene(active);
 
         /// <summary>The loaded scene of that name (an invalid one if none).</summary>
         public static Scene GetSceneByName(string name) => new Scene(loaded.Find(s => s.name == name));

@@ -13,12 +13,6 @@ namespace UnityEngine
         {
             _textures[name] = value;
         }
-
-        public Texture GetTexture(string name)
-        {
-            _textures.TryGetValue(name, out Texture value);
-            return value;
-        }
     }
 
     /// <summary>
@@ -111,15 +105,6 @@ namespace UnityEngine
         public void SetInteger(string name, int value)
         {
             _parameters[name] = value;
-        }
-
-        /// <summary>
-        /// Also reads a trigger: true while set.
-        /// </summary>
-        public bool GetBool(string name)
-        {
-            _parameters.TryGetValue(name, out float value);
-            return value != 0f;
         }
     }
 }
