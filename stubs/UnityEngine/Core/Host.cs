@@ -141,7 +141,6 @@ namespace UnityEngine
         /// <summary>Scaled frame time (the fixed step inside FixedUpdate).</summary>
         public static float deltaTime => _inFixed ? fixedDeltaTime : _deltaTime;
 
-        public static float fixedTime => _fixedTime;
         public static float unscaledTime => _unscaledTime;
         public static float unscaledDeltaTime => _unscaledDeltaTime;
         public static float realtimeSinceStartup => _unscaledTime;

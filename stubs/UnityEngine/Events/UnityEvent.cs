@@ -25,11 +25,6 @@ namespace UnityEngine.Events
             _listeners.RemoveAll(l => l.Equals(call));
         }
 
-        public void RemoveAllListeners()
-        {
-            _listeners.Clear();
-        }
-
         protected List<TAction> Calls()
         {
             return _listeners.FindAll(l => !(l.Target is Object o && o == null));

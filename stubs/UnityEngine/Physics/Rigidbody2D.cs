@@ -33,12 +33,6 @@ namespace UnityEngine
             Physics2D._allBodies.Add(this);
         }
 
-        public bool isKinematic
-        {
-            get { return bodyType == RigidbodyType2D.Kinematic; }
-            set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
-        }
-
         /// <summary>The body's position is its transform's.</summary>
         public Vector2 position
         {

@@ -58,11 +58,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 GetPosition(int index)
-        {
-            return _positions[index];
-        }
-
         /// <summary>
         /// Sets the first points, as many as both the count and the array have.
         /// </summary>
@@ -85,26 +80,6 @@ namespace UnityEngine
         public void SetTrigger(string name)
         {
             _parameters[name] = 1f;
-        }
-
-        public void ResetTrigger(string name)
-        {
-            _parameters[name] = 0f;
-        }
-
-        public void SetBool(string name, bool value)
-        {
-            _parameters[name] = value ? 1f : 0f;
-        }
-
-        public void SetFloat(string name, float value)
-        {
-            _parameters[name] = value;
-        }
-
-        public void SetInteger(string name, int value)
-        {
-            _parameters[name] = value;
         }
     }
 }
