@@ -172,6 +172,9 @@ public class LevelJobTests
         string back = game.Do(TurnPage + TurnPage + TurnPage + TurnPage + "wait 3");
         Assert.Contains("[sound] event ui_ymer_dive_in", back);
         Assert.Equal("Menu", Current);
+
+        // A second comic in the same session gets its own dots.
+        Assert.Contains("Image ProgressionDot(Clone)", game.Do("click Chapter1\nwait 3\nshow"));
     }
 
     [Fact]

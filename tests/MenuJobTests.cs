@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using LevelStats = LevelProgress.LevelStats;
 using UnityEngine;
 using Xunit;
@@ -175,5 +176,11 @@ public class MenuJobTests
         Assert.Contains("Slider Zoom 10\n", restarted);
         Assert.Contains("Toggle FollowBubble off\n", restarted);
         Assert.Equal(10f, Camera.main.orthographicSize);
+
+        // The restarted menu and level report once, not also through the objects of the first start.
+        string settings = game.Do("click Tile 1\nwait 1.5");
+        Assert.Contains("ui_select_options", settings);
+        Assert.DoesNotContain("ui_swipe_belly", settings);
+        Assert.Single(Regex.Matches(game.Do("click Play\nwait 2\nclick LevelButton 4\nclick LevelButton 4\nwait 4"), "levelStart 1-1"));
     }
 }
