@@ -35,6 +35,13 @@ namespace UnityEngine
             List<Rigidbody2D> bodies = _allBodies.FindAll(b => b.gameObject.activeInHierarchy);
             foreach (Rigidbody2D body in bodies)
                 Move(body, step);
+            // Shapes and bodies once a step; a body pushed out below moves its own shapes again.
+            var bodyOf = new Dictionary<Collider2D, Rigidbody2D>();
+            foreach (Collider2D c in colliders)
+            {
+                c.UpdateShape();
+                bodyOf[c] = c.attachedRigidbody;
+            }
 
             var contacts = new HashSet<(Collider2D, Collider2D)>();
             var messages = new List<(GameObject, string, object)>();
@@ -44,15 +51,13 @@ namespace UnityEngine
                     continue;
                 foreach (Collider2D a in colliders)
                 {
-                    if (a.attachedRigidbody != body)
+                    if (bodyOf[a] != body)
                         continue;
                     foreach (Collider2D b in colliders)
                     {
                         // A pair of two bodies is met from both sides; the first one counts.
-                        if (b == a || b.attachedRigidbody == body || contacts.Contains((b, a)))
+                        if (b == a || bodyOf[b] == body || contacts.Contains((b, a)))
                             continue;
-                        a.UpdateShape();
-                        b.UpdateShape();
                         Vector2 normal, point;
                         float depth = Contact(a, b, out normal, out point);
                         bool trigger = a.isTrigger || b.isTrigger;
@@ -70,7 +75,7 @@ namespace UnityEngine
                             continue;
                         }
 
-                        Rigidbody2D other = b.attachedRigidbody;
+                        Rigidbody2D other = bodyOf[b];
                         Vector2 relative = body.velocity - (other ? other.velocity : Vector2.zero);
                         if (depth > 0f)
                         {
@@ -78,6 +83,11 @@ namespace UnityEngine
                             float into = Vector2.Dot(body.velocity, normal);
                             if (into < 0f)
                                 body.velocity -= normal * into;
+                            foreach (Collider2D c in colliders)
+                            {
+                                if (bodyOf[c] == body)
+                                    c.UpdateShape();
+                            }
                         }
                         if (isNew)
                         {
