@@ -21,7 +21,7 @@ namespace Example
             LevelGenerator generator = Make.Add<LevelGenerator>("LevelGenerator");
             Transform prefabs = Make.Prefabs("BlockPrefabs");
             GameObject[] p = generator.blockPrefabs = new GameObject[30];
-            LayerMask walls = Wire.Mask("Ground", "Deadly", "OneWay");
+            LayerMask walls = LayerMask.GetMask("Ground", "Deadly", "OneWay");
 
             GameObject regular = Block("Regular", prefabs, "Ground", "Ground").gameObject;
             foreach (BlockType type in new[] { BlockType.regular, BlockType.pinwheel, BlockType.key, BlockType.keyBlock,
@@ -70,7 +70,7 @@ namespace Example
             crawler.speed = 1;
             crawler.distanceToWall = 0.4f;
             crawler.lookAhead = 0.5f;
-            crawler.groundLayer = Wire.Mask("Ground");
+            crawler.groundLayer = LayerMask.GetMask("Ground");
             crawler.cornerDuration = 0.2f;
             crawler.movingChild = Make.Go("Body", crawler.transform).transform;
             TravelAlongEdgesFace face = Wire.Art("Face", crawler.movingChild).gameObject.AddComponent<TravelAlongEdgesFace>();
@@ -134,7 +134,7 @@ namespace Example
             }
             collider.isTrigger = trigger;
             go.tag = tag;
-            go.layer = Wire.Layer(layer);
+            go.layer = LayerMask.NameToLayer(layer);
         }
 
         /// <summary>

@@ -25,15 +25,15 @@ namespace Example
 
             LevelEditor editor = Make.Add<LevelEditor>("LevelEditor");
             editor.levelGenerator = generator;
-            editor.blockLayer = Wire.Mask("Ground", "Deadly", "OneWay", "Item");
-            editor.waterLayer = Wire.Mask("Water");
-            editor.groundLayer = Wire.Mask("Ground", "Deadly", "OneWay");
-            editor.canvasLayer = Wire.Mask("Canvas");
+            editor.blockLayer = LayerMask.GetMask("Ground", "Deadly", "OneWay", "Item");
+            editor.waterLayer = LayerMask.GetMask("Water");
+            editor.groundLayer = LayerMask.GetMask("Ground", "Deadly", "OneWay");
+            editor.canvasLayer = LayerMask.GetMask("Canvas");
             // A trigger, so the bubble of test play passes through it.
             BoxCollider2D area = Make.Add<BoxCollider2D>("EditArea", editor.transform);
             area.size = new Vector2(10, 8);
             area.isTrigger = true;
-            area.gameObject.layer = Wire.Layer("Canvas");
+            area.gameObject.layer = LayerMask.NameToLayer("Canvas");
 
             RectTransform canvas = Make.Canvas("BuilderCanvas", 1);
             builder.objectsToControl = new[] { canvas.gameObject };

@@ -8,9 +8,8 @@ namespace Example
 {
     /// <summary>
     /// The host's start: registers a build action per scene, then loads Main as the player would.
-    /// The level-side scene files add theirs by implementing RegisterLevelScenes.
     /// </summary>
-    public static partial class Game
+    public static class Game
     {
         /// <summary>
         /// Starts the game afresh: every object of an earlier boot goes, progress and settings are
@@ -44,13 +43,14 @@ namespace Example
             Host.RegisterScene("Splash", SplashScene.Build);
             Host.RegisterScene("Menu", MenuScene.Build);
             Host.RegisterScene("Settings", SettingsScene.Build);
-            RegisterLevelScenes();
+            Host.RegisterScene("LevelSelect", LevelSelectScene.Build);
+            Host.RegisterScene("Level", LevelScene.Build);
+            Host.RegisterScene("Base", BaseScene.Build);
+            Host.RegisterScene("Pause", PauseScene.Build);
+            Host.RegisterScene("Completion", CompletionScene.Build);
+            Host.RegisterScene("Comic", ComicScene.Build);
+            Host.RegisterScene("Builder", BuilderScene.Build);
             SceneManager.LoadScene("Main");
         }
-
-        /// <summary>
-        /// Registers LevelSelect, Level, Base, Pause, Completion, Comic and Builder.
-        /// </summary>
-        static partial void RegisterLevelScenes();
     }
 }

@@ -3,36 +3,12 @@ using UnityEngine.UI;
 
 namespace Example
 {
-    public static partial class Game
-    {
-        static partial void RegisterLevelScenes()
-        {
-            Host.RegisterScene("LevelSelect", LevelSelectScene.Build);
-            Host.RegisterScene("Level", LevelScene.Build);
-            Host.RegisterScene("Base", BaseScene.Build);
-            Host.RegisterScene("Pause", PauseScene.Build);
-            Host.RegisterScene("Completion", CompletionScene.Build);
-            Host.RegisterScene("Comic", ComicScene.Build);
-            Host.RegisterScene("Builder", BuilderScene.Build);
-        }
-    }
-
     /// <summary>
-    /// What the level-side scene builds share beside Make: layers, masks, curves, named sprites
-    /// and listeners with a constant argument.
+    /// What the level-side scene builds share beside Make: world art, named sprites, placed
+    /// texts and curves.
     /// </summary>
     public static class Wire
     {
-        public static int Layer(string name)
-        {
-            return LayerMask.NameToLayer(name);
-        }
-
-        public static LayerMask Mask(params string[] layers)
-        {
-            return LayerMask.GetMask(layers);
-        }
-
         /// <summary>
         /// A world object with a placeholder sprite (world art: blocks, bubble, hole).
         /// </summary>
