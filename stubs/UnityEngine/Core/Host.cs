@@ -180,11 +180,11 @@ namespace UnityEngine
     {
         static string _persistentDataPath;
 
-        /// <summary>Host-facing setter; by default a folder under the user's local application data. It exists once read, as the engine makes it.</summary>
+        /// <summary>Host-facing setter; by default a folder under the user's local application data. It exists once read or set, as the engine makes it.</summary>
         public static string persistentDataPath
         {
-            get => Directory.CreateDirectory(_persistentDataPath ??= Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "PuzzleGame")).FullName;
-            set => _persistentDataPath = value;
+            get => _persistentDataPath ??= Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "PuzzleGame")).FullName;
+            set => _persistentDataPath = Directory.CreateDirectory(value).FullName;
         }
 
         public static string version => "1.0";
