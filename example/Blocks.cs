@@ -8,11 +8,11 @@ namespace Example
     /// the emoji sequences of the start and end characters. A block is a 1x1 cell with an SBlock
     /// whose art is a child "Art".
     /// Objects: LevelGenerator (the built level's Section goes under it); prefabs under
-    /// BlockPrefabs: Regular (also pinwheel, key, keyBlock, vanishBlock, upBlock, spikeEdges,
-    /// cannon, expanderSpike, rotatingBlock, aimingCannon, inverseLock), Deadly, Start, End, Power,
+    /// BlockPrefabs: Regular (also pinwheel, key, keyBlock, vanishBlock, spikeEdges, cannon,
+    /// expanderSpike, rotatingBlock, aimingCannon, inverseLock), Deadly, Start, End, Power,
     /// PowerNograv, Gem, DeadlyTravel (child Traveler), MovingBlock (child Mover), Enemy (child
     /// Crawler, Body, Face), SuperBouncy (child Highlight), Sticky (stickyBlock, stickyNormal,
-    /// stickyReverse), StickySpecial, Ice, OneWay, Water, Current.
+    /// stickyReverse), StickySpecial, Ice, OneWay, Water, Current, Up (upBlock, with Bouncy).
     /// </summary>
     public static class Blocks
     {
@@ -25,12 +25,13 @@ namespace Example
 
             GameObject regular = Block("Regular", prefabs, "Ground", "Ground").gameObject;
             foreach (BlockType type in new[] { BlockType.regular, BlockType.pinwheel, BlockType.key, BlockType.keyBlock,
-                BlockType.vanishBlock, BlockType.upBlock, BlockType.spikeEdges, BlockType.cannon, BlockType.expanderSpike,
+                BlockType.vanishBlock, BlockType.spikeEdges, BlockType.cannon, BlockType.expanderSpike,
                 BlockType.rotatingBlock, BlockType.aimingCannon, BlockType.inverseLock })
             {
                 p[(int)type] = regular;
             }
             p[(int)BlockType.deadly] = Block("Deadly", prefabs, "Deadly", "Deadly").gameObject;
+            p[(int)BlockType.upBlock] = Block("Up", prefabs, "Ground", "Ground").gameObject.AddComponent<Bouncy>().gameObject;
 
             SBlock start = Block("Start", prefabs, "Untagged", "Item", 0, true);
             start.gameObject.AddComponent<SpitkisserController>().spawnPoint = start.transform;

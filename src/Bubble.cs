@@ -669,6 +669,7 @@ public class Bubble : MonoBehaviour
         attachedToTransform = null;
         attachedToSBlock = null;
         totalShots = 0;
+        _runDirection = 0;
         isDead = false;
         _isOffCourse = true;
         SoftReset();

@@ -40,6 +40,8 @@ public class InSceneBuilder : InScene
     }
     else
     {
+      if (_isTesting)
+        SetTesting(false);
       yield return levelGenerator.RemoveCurrentSection();
       ShotTimeManager.instance.StartStopTime(false);
       instance = null;

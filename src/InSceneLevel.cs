@@ -164,6 +164,11 @@ public class InSceneLevel : InScene {
 
   }
 
+  void OnDestroy () {
+    WinZone.OnWinLevel -= HandleWin;
+    Bubble.OnDie -= HandleDie;
+  }
+
   void HandleDie () {
     BubbleSpawnController.instance.ScheduleRespawn ();
   }

@@ -14,6 +14,8 @@ public class LevelJobTests
     const string TurnPage = "press 900 1200\nmove 600 1200\nmove 300 1200\nrelease\nwait 0.5\n";
     const string Win10 = "press 500 800\nmove 511 828\nmove 522 856\nwait 0.1\nrelease\nwait 6";
     const string Win11 = "press 500 800\nmove 513 827\nmove 527 854\nwait 0.1\nrelease\nwait 6";
+    // Up-left into the wall of 1-1: the bubble slides down it and falls onto the spikes.
+    const string Fall11 = "press 400 700\nmove 385 730\nmove 370 760\nwait 0.1\nrelease\nwait 5";
 
     static string Current => SceneBehaviour.current.mySceneSO.buildName;
 
@@ -46,6 +48,9 @@ public class LevelJobTests
         Assert.Contains("Text TutorialText \"Drag to aim, release to jump!\"", level);
         Assert.Equal("Base", Current);
         Assert.Contains("[sound] event bub_spawn", game.Do("wait 5"));
+
+        // A steep jump lands on the wall's up block, which sends the bubble up to the gem above.
+        Assert.Contains("[sound] event gem_pickup", game.Do("press 500 800\nmove 507 830\nmove 514 860\nwait 0.1\nrelease\nwait 2"));
     }
 
     [Fact]
@@ -79,8 +84,9 @@ public class LevelJobTests
         using var game = PastFirstLevel();
         game.Do("click LevelButton 4\nclick LevelButton 4\nwait 4");
 
-        string died = game.Do("press 500 800\nmove 530 806\nmove 560 812\nwait 0.1\nrelease\nwait 5");
-        Assert.Contains("[sound] event bub_burst", died);
+        // The new life does not carry on the last one's run: one burst, then it waits at the start.
+        string died = game.Do(Fall11);
+        Assert.Equal(1, Regex(died, "event bub_burst"));
         Assert.Contains("[sound] event bub_spawn", died.Substring(died.IndexOf("bub_burst")));
 
         string won = game.Do(Win11);
@@ -104,6 +110,10 @@ public class LevelJobTests
         using var game = PastFirstLevel();
         game.Do("click LevelButton 4\nclick LevelButton 4\nwait 4");
         const string Pause = "click PauseButton\nwait 1\n";
+
+        // A restart from inside a level leaves no handlers of the old one: one respawn a death.
+        game.Do("click RestartGame\nwait 1.5\nclick Play\nwait 3\nclick LevelButton 4\nclick LevelButton 4\nwait 4");
+        Assert.Equal(1, Regex(game.Do(Fall11), "event bub_spawn"));
 
         Assert.Contains("Text PauseTitle \"Level 2 paused\"", game.Do(Pause + "show"));
         Assert.Equal("Pause", Current);
@@ -220,8 +230,10 @@ public class LevelJobTests
         Assert.Equal(new LevelInfo(0, 1), CurrentLevel.levelInfo);
         game.Do("click PrevLevel\nwait 1");
         Assert.Equal(level, CurrentLevel.levelInfo);
-        game.Do("click BuilderBack\nwait 3");
+        game.Do("click Test\nwait 3\nclick BuilderBack\nwait 3");
         Assert.Equal("LevelSelect", Current);
+        // Leaving during a test play ends it, so a level still wins.
+        Assert.Contains("[analytics] levelComplete 1-1", game.Do("click LevelButton 4\nclick LevelButton 4\nwait 4\n" + Win11));
 
         game.Boot();
         Assert.True(Has(BlockType.deadly, -0.5f, -1.5f));
