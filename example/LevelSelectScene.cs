@@ -38,6 +38,7 @@ namespace Example
             WorldButtonSpawner spawner = select.worldButtonSpawner = worlds.gameObject.AddComponent<WorldButtonSpawner>();
             spawner.swipeWorlds = swipe;
             spawner.hideCustomLevels = false;
+            swipe.startPosition = spawner.hideCustomLevels ? 1 : 0;
             spawner.worldButtonPrefab = WorldPage(prefabs, LevelButton(prefabs));
 
             // The left arrow's +1 moves the row right, to the world before.

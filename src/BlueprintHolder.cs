@@ -73,10 +73,12 @@ public static class BlueprintHolder
     }
 
     /// <summary>
-    /// Appends the level at the end of the other world.
+    /// Appends the level at the end of the other world; does nothing when there is no such world.
     /// </summary>
     public static void MoveBlueprintToWorld(LevelInfo levelInfo, int worldNum)
     {
+        if (worldNum < 0 || worldNum >= worldCount)
+            return;
         Blueprint blueprint = GetBlueprint(levelInfo);
         worlds[levelInfo.worldNum].blueprints.RemoveAt(levelInfo.levelNum);
         worlds[worldNum].blueprints.Add(blueprint);

@@ -196,8 +196,8 @@ public class SwipeWorlds : MonoBehaviour, IInitializePotentialDragHandler, IBegi
 
     private System.Collections.IEnumerator SwipeToCr(LevelInfo levelInfo)
     {
-        // worldNum is 1-based here, so world 1 sits at x = 0.
-        _targetPosition = new Vector2(-_xIntervals * (levelInfo.worldNum-1), _rectTransform.anchoredPosition.y);
+        // Page 0 holds world startPosition (1 when custom levels are hidden), so it sits at x = 0.
+        _targetPosition = new Vector2(-_xIntervals * (levelInfo.worldNum-startPosition), _rectTransform.anchoredPosition.y);
         _rectTransform.anchoredPosition = _targetPosition;
 
         // Waits one frame so the list of the new page can claim itself current before it is

@@ -56,8 +56,15 @@ public class LevelJobTests
         Assert.Equal("LevelSelect", Current);
         Assert.Contains("Text InfoLevel \"1\"\n", shown);
         Assert.Contains("Text InfoTime \"1.50\"\n", shown);
+        // World 1's page is on screen with 1-0's button, and its list is the current one.
+        int Shown() => VerticalScrollable.currentVerticalScrollable.GetComponentInChildren<LevelButton>().levelInfo.worldNum;
+        Assert.Equal(1, Shown());
+        Assert.Equal(540, LevelButton.selectedLevelButton.transform.position.x, 1.0);
         Assert.Contains("[sound] event ui_lock_locked", game.Do("click LevelButton 5"));
-        Assert.Contains("[sound] event ui_swipe_belly", game.Do("click ArrowRight\nwait 1"));
+        Assert.Contains("[sound] event ui_swipe_belly", game.Do("click ArrowLeft\nwait 1"));
+        Assert.Equal(0, Shown());
+        game.Do(TurnPage);
+        Assert.Equal(1, Shown());
 
         // Challenge stats of 1-0 are not there yet.
         string challenge = game.Do("toggle Challenge\nshow");
@@ -236,6 +243,10 @@ public class LevelJobTests
         using var game = PastFirstLevel();
         string[] Titles(int world) => Enumerable.Range(0, BlueprintHolder.levelCount[world]).Select(i => BlueprintHolder.GetBlueprint(new LevelInfo(world, i)).info.title).ToArray();
 
+        // World 0 is the first: moving a level left of it changes and saves nothing.
+        game.Do("click WorldLeft 1\nwait 1");
+        Assert.Equal(new[] { "Custom 1", "Custom 2" }, Titles(0));
+        Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "levels.json")));
         game.Do("click MoveRight 1\nwait 1");
         Assert.Equal(new[] { "Custom 2", "Custom 1" }, Titles(0));
         game.Do("click Duplicate 1\nwait 1\nclick WorldRight 3\nwait 1");

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (not rebuilt): UnityEvent and UnityAction; listeners really fire.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
@@ -48,7 +49,7 @@ namespace UnityEngine.Events
         {
             foreach (PersistentCall persistentCall in _persistentCalls.FindAll(p => !(p.call.Target is Object o && o == null)))
             {
-                persistentCall.call.DynamicInvoke(persistentCall.argument);
+                persistentCall.call.Method.Invoke(persistentCall.call.Target, BindingFlags.DoNotWrapExceptions, null, new[] { persistentCall.argument }, null);
             }
             foreach (UnityAction call in Calls())
             {
