@@ -275,8 +275,8 @@ namespace Example
 
         /// <summary>
         /// The loaded scenes (the current one marked) and every active Text, Button, Toggle,
-        /// Slider and Image under them (not under a hidden canvas; a button shows its image's
-        /// colour, white is left out).
+        /// Slider and Image under them (not under a hidden canvas or a CanvasGroup of alpha 0; a
+        /// button shows its image's look).
         /// </summary>
         void Show()
         {
@@ -291,7 +291,8 @@ namespace Example
                     {
                         string value = Describe(c);
                         Canvas canvas = c.GetComponentInParent<Canvas>();
-                        if (value != null && c.isActiveAndEnabled && (!canvas || canvas.enabled))
+                        CanvasGroup group = c.GetComponentInParent<CanvasGroup>();
+                        if (value != null && c.isActiveAndEnabled && (!canvas || canvas.enabled) && (!group || group.alpha > 0))
                         {
                             _out.WriteLine("  " + c.GetType().Name + " " + c.name + value);
                         }
@@ -319,7 +320,8 @@ namespace Example
         }
 
         /// <summary>
-        /// An image's colour unless white, and its fill when not full.
+        /// An image's colour unless white, its fill when not full, and its sprite unless the blank
+        /// placeholder (its name, else its size).
         /// </summary>
         static string Look(Image image)
         {
@@ -328,8 +330,10 @@ namespace Example
                 return "";
             }
             Color c = image.color;
+            Sprite s = image.sprite;
             return (c == Color.white ? "" : " color " + F(c.r) + " " + F(c.g) + " " + F(c.b) + " " + F(c.a))
-                + (image.fillAmount < 1f ? " fill " + F(image.fillAmount) : "");
+                + (image.fillAmount < 1f ? " fill " + F(image.fillAmount) : "")
+                + (s && s != Assets.blank ? " sprite " + (s.name != "" ? s.name : s.rect.width + "x" + s.rect.height) : "");
         }
 
         static string F(float v)

@@ -6,7 +6,7 @@ namespace Example
     /// <summary>
     /// Settings (opened over Pause): the settings panel and a back button.
     /// Objects: Settings (InSceneSettings), SettingsCanvas with the panel of Panel (below) and
-    /// SettingsBack (BackButton; interactable once level 1-0 is completed, as SettingsPanel sets).
+    /// SettingsBack (BackButton; not the panel's backButton, so it works before 1-0 is completed).
     /// </summary>
     public static class SettingsScene
     {
@@ -15,9 +15,8 @@ namespace Example
             InSceneSettings settings = Make.Add<InSceneSettings>("Settings");
             RectTransform canvas = Make.Canvas("SettingsCanvas", 10);
             settings.canvas = canvas.gameObject;
-            SettingsPanel panel = Panel(canvas);
-            panel.backButton = Make.Button<BackButton>("SettingsBack", canvas, 200, 100, 0, -800).GetComponent<Button>();
-            Make.Text("SettingsBackLabel", panel.backButton.transform, "Back", "BACK");
+            Panel(canvas);
+            Make.Text("SettingsBackLabel", Make.Button<BackButton>("SettingsBack", canvas, 200, 100, 0, -800).transform, "Back", "BACK");
         }
 
         /// <summary>

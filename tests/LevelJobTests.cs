@@ -13,6 +13,7 @@ public class LevelJobTests
 {
     const string TurnPage = "press 900 1200\nmove 600 1200\nmove 300 1200\nrelease\nwait 0.5\n";
     const string Win10 = "press 500 800\nmove 511 828\nmove 522 856\nwait 0.1\nrelease\nwait 6";
+    const string Win10OneGem = "press 500 800\nmove 517 818\nmove 534 836\nwait 0.1\nrelease\nwait 6\nshow";
     const string Win11 = "press 500 800\nmove 513 827\nmove 527 854\nwait 0.1\nrelease\nwait 6";
 
     static string Current => SceneBehaviour.current.mySceneSO.buildName;
@@ -101,9 +102,14 @@ public class LevelJobTests
     [Fact]
     public void PauseClosesThreeWaysRestartsAndOpensSettingsAndMenu()
     {
-        using var game = PastFirstLevel();
-        game.Do("click LevelButton 4\nclick LevelButton 4\nwait 4");
+        using var game = new GameRun();
         const string Pause = "click PauseButton\nwait 1\n";
+        // In 1-0, not yet completed, Settings' back still returns to Pause.
+        game.Do("wait 1.5\nclick Play\nwait 3\n" + TurnPage + TurnPage + TurnPage + TurnPage + "wait 8\n" + Pause + "click PauseSettings\nwait 1");
+        Assert.Equal("Settings", Current);
+        game.Do("click SettingsBack\nwait 1");
+        Assert.Equal("Pause", Current);
+        game.Do("click PauseBack\nwait 1\n" + Win10 + "\nwait 4");
 
         Assert.Contains("Text PauseTitle \"Level 2 paused\"", game.Do(Pause + "show"));
         Assert.Equal("Pause", Current);
@@ -116,11 +122,7 @@ public class LevelJobTests
         Assert.Contains("[sound] event bub_spawn", game.Do(Pause + "click Restart\nwait 3"));
         Assert.Equal("Base", Current);
 
-        game.Do(Pause + "click PauseSettings\nwait 1");
-        Assert.Equal("Settings", Current);
-        game.Do("click SettingsBack\nwait 1");
-        Assert.Equal("Pause", Current);
-        game.Do("click PauseMenu\nwait 3");
+        game.Do(Pause + "click PauseMenu\nwait 3");
         Assert.Equal("LevelSelect", Current);
     }
 
@@ -132,11 +134,13 @@ public class LevelJobTests
         game.Boot();
         game.Do("wait 1.5\nclick Play\nwait 3\ntoggle Challenge\nclick LevelButton 3\nwait 4");
 
-        Assert.Contains("[analytics] levelComplete 1-0 {mode=challenge", game.Do(Win10));
+        string won = game.Do(Win10OneGem);
+        Assert.Contains("[analytics] levelComplete 1-0 {mode=challenge", won);
         Assert.Equal("Completion", Current);
         float best = ProgressLoaderSaver.GetLevelProgress(new LevelInfo(1, 0)).levelStatsChallenge.time;
         Assert.True(best > 0);
-        Assert.Equal("GemCaptured", GameObject.Find("Gem1").GetComponent<Image>().sprite.name);
+        Assert.Contains("Image Gem2 sprite GemMissing\n", won);
+        Assert.Contains("Image Gem3 sprite GemCaptured\n", won);
         Assert.True(GameObject.Find("Challenge3").GetComponent<Image>().enabled);
 
         // A slower second run: the panel shows it against the kept best.

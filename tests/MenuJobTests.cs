@@ -161,9 +161,13 @@ public class MenuJobTests
         Assert.Equal(15f, Camera.main.orthographicSize);
         game.Do("toggle HideUI");
         Assert.False(DeveloperMode.hideUI);
+        // In a level the hidden Hud leaves `show`, and comes back.
+        game.Do("click Play\nwait 2\nclick LevelButton 4\nclick LevelButton 4\nwait 4");
+        Assert.DoesNotContain("PauseButton", game.Do("toggle HideUI\nshow"));
+        Assert.Contains("Button PauseButton", game.Do("toggle HideUI\nshow"));
 
         // The bubble of a test play in the builder (custom level 0-0).
-        game.Do("click Play\nwait 2\nclick LevelButton 1\nclick LevelButton 1\nwait 3\nclick Test\nwait 2");
+        game.Do("click PauseButton\nwait 1\nclick PauseMenu\nwait 3\nclick LevelButton 1\nclick LevelButton 1\nwait 3\nclick Test\nwait 2");
         Vector2 bubble = Bubble.instance.transform.position;
         Assert.True((bubble - (Vector2)Camera.main.transform.position).magnitude > 1);
         game.Do("toggle FollowBubble\nwait 1.5");
