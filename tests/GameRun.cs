@@ -45,6 +45,14 @@ sealed class GameRun : IDisposable
         return printed;
     }
 
+    /// <summary>
+    /// The first active object of that name.
+    /// </summary>
+    public static GameObject Find(string name)
+    {
+        return Array.Find((GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(GameObject)), go => go.name == name);
+    }
+
     public void Dispose()
     {
         Console.SetOut(_console);

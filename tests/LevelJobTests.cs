@@ -136,8 +136,8 @@ public class LevelJobTests
         Assert.Equal("Completion", Current);
         float best = ProgressLoaderSaver.GetLevelProgress(new LevelInfo(1, 0)).levelStatsChallenge.time;
         Assert.True(best > 0);
-        Assert.Equal("GemCaptured", GameObject.Find("Gem1").GetComponent<Image>().sprite.name);
-        Assert.True(GameObject.Find("Challenge3").GetComponent<Image>().enabled);
+        Assert.Equal("GemCaptured", GameRun.Find("Gem1").GetComponent<Image>().sprite.name);
+        Assert.True(GameRun.Find("Challenge3").GetComponent<Image>().enabled);
 
         // A slower second run: the panel shows it against the kept best.
         string again = game.Do("click Replay\nwait 5\n" + Win10 + "\nshow");

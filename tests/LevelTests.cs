@@ -106,7 +106,7 @@ public class LevelTests
         }
         game.Boot();
         game.Do("wait 1.5\nclick Play\nwait 2");
-        LevelButton[] buttons = Object.FindObjectsOfType<LevelButton>();
+        var buttons = (LevelButton[])Object.FindObjectsOfType(typeof(LevelButton));
         Assert.Equal(8, buttons.Length);
         string locked = string.Join(" ", buttons.Where(b => b.lockedImage.enabled).Select(b => b.levelInfo.ToString()).OrderBy(s => s));
         Assert.Equal("2-1 2-2", locked);

@@ -43,7 +43,7 @@ public class MenuJobTests
         void Page(string commands, int page, string screen, string sound)
         {
             string printed = game.Do(commands);
-            pages ??= Object.FindObjectsOfType<SwipeMenus>()[0];
+            pages ??= (SwipeMenus)Object.FindObjectsOfType(typeof(SwipeMenus))[0];
             Assert.Equal(-page, pages.transitionPosition, 0.01f);
             Assert.Contains("[sound] event ui_pop_up", printed);
             Assert.Contains("[analytics] screenVisit " + screen, printed);
@@ -125,7 +125,7 @@ public class MenuJobTests
         Assert.Contains("[analytics] screenVisit credits", printed);
         Assert.Contains("[sound] event ui_select_credits", printed);
         Assert.Contains("Text CreditsText \"Made by a small team. Thanks for playing!\"", printed);
-        Transform text = GameObject.Find("CreditsText").transform;
+        Transform text = GameRun.Find("CreditsText").transform;
         Assert.Equal(Vector3.one, text.localScale);
 
         game.Do("click Tile 4\nwait 1.5");

@@ -34,7 +34,7 @@ public class SceneTests
         Assert.Equal("Main Menu Settings / Settings", Scenes());
         Assert.True(loader.IsLoaded(settings));
         // Settings keeps the scene below it shown.
-        Assert.True(GameObject.Find("MenuCanvas").activeInHierarchy);
+        Assert.True(GameRun.Find("MenuCanvas").activeInHierarchy);
 
         loader.LoadScene(menu, false);
         game.Do("wait 0.1");
@@ -63,11 +63,11 @@ public class SceneTests
         loader.LoadScene(Assets.Scene("Menu"), false);
         game.Do("wait 0.1");
         Assert.Equal("Main Settings Menu / Menu", Scenes());
-        Assert.False(GameObject.Find("SettingsCanvas"));
+        Assert.False(GameRun.Find("SettingsCanvas"));
         loader.Back(false);
         game.Do("wait 0.1");
         Assert.Equal("Main Settings / Settings", Scenes());
-        Assert.True(GameObject.Find("SettingsCanvas"));
+        Assert.True(GameRun.Find("SettingsCanvas"));
     }
 
     [Fact]
@@ -85,8 +85,8 @@ public class SceneTests
         };
         game.Do("wait 1.5");
         Assert.Equal("Main Menu Settings / Settings", Scenes());
-        Assert.True(GameObject.Find("SettingsCanvas"));
-        Assert.True(GameObject.Find("MenuCanvas"));
+        Assert.True(GameRun.Find("SettingsCanvas"));
+        Assert.True(GameRun.Find("MenuCanvas"));
         Assert.False(SceneLoader.instance.isWorking);
     }
 }

@@ -44,7 +44,6 @@ namespace UnityEngine
     {
         public string fileName;
         public string menuName;
-        public int order;
     }
 
     [AttributeUsage(AttributeTargets.Class)]

@@ -43,8 +43,6 @@ namespace UnityEngine
 
         public bool CompareTag(string t) => _tag == t;
 
-        public Scene scene => new Scene(transform.root.gameObject._scene);
-
         public bool activeSelf => _activeSelf;
 
         public bool activeInHierarchy => _activeSelf && (transform._parent == null || transform._parent._gameObject.activeInHierarchy);
@@ -137,15 +135,6 @@ namespace UnityEngine
                     received |= Engine.Send(c, methodName, value);
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        /// <summary>The first active object with the name.</summary>
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject go in Engine.objects)
-                if (go._name == name && go.activeInHierarchy)
-                    return go;
-            return null;
         }
     }
 }

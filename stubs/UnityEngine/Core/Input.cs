@@ -30,19 +30,18 @@ namespace UnityEngine
         static readonly bool[] _mouse = new bool[3], _mouseLast = new bool[3], _mouseDown = new bool[3], _mouseUp = new bool[3];
         static readonly HashSet<KeyCode> _keys = new HashSet<KeyCode>(), _keysLast = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> _keysDown = new HashSet<KeyCode>();
-        static readonly Dictionary<string, float> _axes = new Dictionary<string, float>();
-        static Touch[] _touches = new Touch[0];
 
         public static Vector3 mousePosition { get; private set; }
-        public static Touch[] touches => (Touch[])_touches.Clone();
-        public static int touchCount => _touches.Length;
+        // The start has a mouse and keys: no touches and no axes.
+        public static Touch[] touches => new Touch[0];
+        public static int touchCount => 0;
 
         public static bool GetMouseButton(int button) => _mouse[button];
         public static bool GetMouseButtonDown(int button) => _mouseDown[button];
         public static bool GetMouseButtonUp(int button) => _mouseUp[button];
         public static bool GetKey(KeyCode key) => _keys.Contains(key);
         public static bool GetKeyDown(KeyCode key) => _keysDown.Contains(key);
-        public static float GetAxis(string axisName) => _axes.TryGetValue(axisName, out float v) ? v : 0f;
+        public static float GetAxis(string axisName) => 0f;
 
         /// <summary>Buttons of the default input settings: "Fire1" is left control or the left mouse button.</summary>
         public static bool GetButton(string buttonName) => buttonName == "Fire1" && (GetKey(KeyCode.LeftControl) || GetMouseButton(0));
@@ -58,8 +57,6 @@ namespace UnityEngine
                 _keys.Remove(key);
         }
 
-        public static void SetAxis(string axisName, float value) => _axes[axisName] = value;
-        public static void SetTouches(params Touch[] touches) => _touches = touches;
 
         internal static void BeginFrame()
         {
@@ -84,8 +81,6 @@ namespace UnityEngine
             _keys.Clear();
             _keysLast.Clear();
             _keysDown.Clear();
-            _axes.Clear();
-            _touches = new Touch[0];
             mousePosition = Vector3.zero;
         }
     }

@@ -48,7 +48,6 @@ namespace UnityEngine
                 Engine.destroyQueue.Add((obj, Time.time + t));
         }
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Instantiate(original, null, false, null, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, false);
         public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object
         {
@@ -86,8 +85,6 @@ namespace UnityEngine
                 result.SetValue(found[i], i);
             return (Object[])result;
         }
-
-        public static T[] FindObjectsOfType<T>() where T : Object => (T[])FindObjectsOfType(typeof(T));
     }
 
     /// <summary>Something attached to a GameObject.</summary>
@@ -116,10 +113,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => _gameObject.GetComponentInParent<T>();
-
-        public void SendMessage(string methodName) => _gameObject.SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, object value) => _gameObject.SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, object value, SendMessageOptions options) => _gameObject.SendMessage(methodName, value, options);
     }
 
     /// <summary>A component that can be enabled and disabled (OnEnable/OnDisable follow).</summary>

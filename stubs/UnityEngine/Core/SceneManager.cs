@@ -7,7 +7,6 @@ namespace UnityEngine.SceneManagement
     internal sealed class SceneData
     {
         internal string name;
-        internal bool isLoaded = true;
         internal readonly List<GameObject> roots = new List<GameObject>();
     }
 
@@ -24,7 +23,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(SceneData data) => _data = data;
 
         public string name => _data?.name;
-        public bool isLoaded => _data != null && _data.isLoaded;
         public GameObject[] GetRootGameObjects() => _data == null ? new GameObject[0] : _data.roots.ToArray();
 
         public static bool operator ==(Scene a, Scene b) => a._data == b._data;
@@ -104,7 +102,6 @@ namespace UnityEngine.SceneManagement
         {
             foreach (GameObject go in scene.roots.ToArray())
                 Engine.DestroyNow(go);
-            scene.isLoaded = false;
             loaded.Remove(scene);
             if (active == scene)
                 active = loaded.Count > 0 ? loaded[0] : null;

@@ -73,8 +73,6 @@ namespace UnityEngine
             set => rotation = Quaternion.FromToRotation(Vector3.right, value);
         }
 
-        public Vector3 forward => rotation * Vector3.forward;
-
         public Transform parent
         {
             get => _parent;
@@ -159,26 +157,6 @@ namespace UnityEngine
         }
 
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-
-        /// <summary>The child with the name; a path "a/b" walks down.</summary>
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (string part in n.Split('/'))
-            {
-                Transform next = null;
-                foreach (Transform c in t._children)
-                    if (c._gameObject._name == part)
-                    {
-                        next = c;
-                        break;
-                    }
-                if (next == null)
-                    return null;
-                t = next;
-            }
-            return t;
-        }
 
         public IEnumerator GetEnumerator() => _children.ToArray().GetEnumerator();
     }

@@ -26,22 +26,6 @@ namespace UnityEngine
             get { return GetComponentInParent<Rigidbody2D>(); }
         }
 
-        public Bounds bounds
-        {
-            get
-            {
-                UpdateShape();
-                Vector2 extents = _half + Vector2.one * _radius;
-                return new Bounds(_center, extents * 2f);
-            }
-        }
-
-        public bool OverlapPoint(Vector2 point)
-        {
-            UpdateShape();
-            return Physics2D.Gap(this, point) <= 0f;
-        }
-
         /// <summary>Places the world shape from the transform's position, rotation and lossy scale.</summary>
         internal abstract void UpdateShape();
     }

@@ -15,11 +15,9 @@ namespace UnityEngine
     {
         public Collider2D collider;
         public ContactPoint2D[] contacts;
-        public Vector2 relativeVelocity;
 
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
-        public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public struct RaycastHit2D
@@ -31,7 +29,6 @@ namespace UnityEngine
         public float fraction;
 
         public Transform transform { get { return collider ? collider.transform : null; } }
-        public Rigidbody2D rigidbody { get { return collider ? collider.attachedRigidbody : null; } }
 
         public static implicit operator bool(RaycastHit2D hit)
         {

@@ -14,8 +14,6 @@ namespace UnityEngine
         const float Skin = 0.01f;
 
         public static Vector2 gravity = new Vector2(0f, -9.81f);
-        public static bool queriesHitTriggers = true;
-        public static bool queriesStartInColliders = true;
 
         // Every collider and body made, in creation order (destroyed ones are dropped on use).
         internal static readonly List<Collider2D> _allColliders = new List<Collider2D>();
@@ -47,8 +45,6 @@ namespace UnityEngine
             var messages = new List<(GameObject, string, object)>();
             foreach (Rigidbody2D body in bodies)
             {
-                if (body.bodyType != RigidbodyType2D.Dynamic)
-                    continue;
                 foreach (Collider2D a in colliders)
                 {
                     if (bodyOf[a] != body)
@@ -75,8 +71,6 @@ namespace UnityEngine
                             continue;
                         }
 
-                        Rigidbody2D other = bodyOf[b];
-                        Vector2 relative = body.velocity - (other ? other.velocity : Vector2.zero);
                         if (depth > 0f)
                         {
                             body.position += normal * depth;
@@ -91,8 +85,8 @@ namespace UnityEngine
                         }
                         if (isNew)
                         {
-                            messages.Add((a.gameObject, "OnCollisionEnter2D", Collision(b, point, normal, relative)));
-                            messages.Add((b.gameObject, "OnCollisionEnter2D", Collision(a, point, -normal, -relative)));
+                            messages.Add((a.gameObject, "OnCollisionEnter2D", Collision(b, point, normal)));
+                            messages.Add((b.gameObject, "OnCollisionEnter2D", Collision(a, point, -normal)));
                         }
                     }
                 }
@@ -131,7 +125,7 @@ namespace UnityEngine
         }
 
         /// <summary>How far the point is from the collider's shape (0 or less inside it).</summary>
-        internal static float Gap(Collider2D c, Vector2 point)
+        static float Gap(Collider2D c, Vector2 point)
         {
             Vector2 d = point - c._center;
             Vector2 outside = d - Clamp(d, c._half);
@@ -157,7 +151,7 @@ namespace UnityEngine
         {
             foreach (Collider2D c in Colliders())
             {
-                if ((layerMask & (1 << c.gameObject.layer)) == 0 || (c.isTrigger && !queriesHitTriggers))
+                if ((layerMask & (1 << c.gameObject.layer)) == 0)
                     continue;
                 c.UpdateShape();
                 yield return c;
@@ -166,13 +160,8 @@ namespace UnityEngine
 
         static void Move(Rigidbody2D body, float step)
         {
-            if (body.bodyType == RigidbodyType2D.Static)
-                return;
-            if (body.bodyType == RigidbodyType2D.Dynamic)
-            {
-                body.velocity += (gravity * body.gravityScale + body._force / body.mass) * step;
-                body.velocity *= 1f / (1f + step * body.drag);
-            }
+            body.velocity += (gravity * body.gravityScale + body._force / body.mass) * step;
+            body.velocity *= 1f / (1f + step * body.drag);
             body._force = Vector2.zero;
             if (body._target.HasValue)
                 body.position = body._target.Value;
@@ -181,13 +170,12 @@ namespace UnityEngine
             body._target = null;
         }
 
-        static Collision2D Collision(Collider2D other, Vector2 point, Vector2 normal, Vector2 relative)
+        static Collision2D Collision(Collider2D other, Vector2 point, Vector2 normal)
         {
             return new Collision2D
             {
                 collider = other,
-                contacts = new[] { new ContactPoint2D { point = point, normal = normal } },
-                relativeVelocity = relative
+                contacts = new[] { new ContactPoint2D { point = point, normal = normal } }
             };
         }
 
@@ -245,8 +233,6 @@ namespace UnityEngine
                 Vector2 normal;
                 if (Gap(c, origin) <= radius)
                 {
-                    if (!queriesStartInColliders)
-                        continue;
                     t = 0f;
                     normal = -direction;
                 }

@@ -3,13 +3,6 @@
 
 namespace UnityEngine
 {
-    public enum RigidbodyType2D
-    {
-        Dynamic,
-        Kinematic,
-        Static
-    }
-
     public enum ForceMode2D
     {
         Force,
@@ -23,7 +16,6 @@ namespace UnityEngine
         public float mass = 1f;
         public float gravityScale = 1f;
         public float drag;
-        public RigidbodyType2D bodyType;
 
         internal Vector2 _force;
         internal Vector2? _target;

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine (not rebuilt): a particle system that counts what it emits and holds
-// its module settings; no particle moves or is drawn.
+// Stand-in for the Unity engine (not rebuilt): a particle system that holds its module settings;
+// no particle is emitted, moved or drawn.
 namespace UnityEngine
 {
     /// <summary>
@@ -84,11 +84,6 @@ namespace UnityEngine
         internal Vector3 _rotation;
         internal MinMaxCurve _rateOverTime = new MinMaxCurve(10f);
 
-        /// <summary>
-        /// Particles emitted since the last Clear.
-        /// </summary>
-        public int particleCount { get; private set; }
-
         public MainModule main
         {
             get { return new MainModule { _system = this }; }
@@ -106,12 +101,10 @@ namespace UnityEngine
 
         public void Emit(int count)
         {
-            particleCount += count;
         }
 
         public void Clear()
         {
-            particleCount = 0;
         }
     }
 }

@@ -7,11 +7,9 @@ namespace UnityEngine
     public class Material : Object
     {
         public Color color = Color.white;
-        private Dictionary<string, Texture> _textures = new Dictionary<string, Texture>();
 
         public void SetTexture(string name, Texture value)
         {
-            _textures[name] = value;
         }
     }
 
@@ -71,15 +69,12 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Holds the values set by an animation controller's parameters; no clip plays.
+    /// No animation controller and no clip: a trigger does nothing.
     /// </summary>
     public class Animator : Behaviour
     {
-        private Dictionary<string, float> _parameters = new Dictionary<string, float>();
-
         public void SetTrigger(string name)
         {
-            _parameters[name] = 1f;
         }
     }
 }
