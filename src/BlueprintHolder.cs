@@ -12,19 +12,17 @@ public static class BlueprintHolder
     const string FileName = "levels.json";
 
     static WorldPack _pack;
-    static string _loadedPath;
 
     /// <summary>
-    /// Loads on first use, and again when the data folder has changed.
+    /// Loads on first use.
     /// </summary>
     static List<World> worlds
     {
         get
         {
-            if (_loadedPath != Application.persistentDataPath)
+            if (_pack.worlds == null)
             {
-                _loadedPath = Application.persistentDataPath;
-                string path = Path.Combine(_loadedPath, FileName);
+                string path = Path.Combine(Application.persistentDataPath, FileName);
                 string json = File.Exists(path) ? File.ReadAllText(path) : Resources.Load<TextAsset>("levels").text;
                 _pack = JsonUtility.FromJson<WorldPack>(json);
             }
