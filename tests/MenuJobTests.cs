@@ -88,6 +88,9 @@ public class MenuJobTests
         Assert.Contains("Slider MusicSlider 40\n", shown);
         Assert.Contains("Toggle Invert on\n", shown);
         Assert.Equal(1f, ProgressLoaderSaver.GetTotalProgress());
+        // Inverted, a drag to the left aims right.
+        game.Do("click Play\nwait 3\nclick LevelButton 4\nclick LevelButton 4\nwait 4\npress 500 800\nmove 440 800");
+        Assert.True(ShotManager.instance.currentDirection.x > 0);
     }
 
     [Fact]
@@ -154,7 +157,7 @@ public class MenuJobTests
     public void DeveloperBindingsHideZoomFollowAndRestart()
     {
         using var game = new GameRun();
-        ProgressLoaderSaver.CompleteLevel(new LevelInfo(1, 0), new LevelStats(true), false);
+        ProgressLoaderSaver.UnlockAll();
         game.Boot();
         game.Do("wait 1.5\ntoggle HideUI\nslide Zoom 15");
         Assert.True(DeveloperMode.hideUI);
@@ -177,8 +180,9 @@ public class MenuJobTests
         Assert.Contains("Toggle FollowBubble off\n", restarted);
         Assert.Equal(10f, Camera.main.orthographicSize);
 
-        // The restarted menu and level report once, not also through the objects of the first start.
-        string settings = game.Do("click Tile 1\nwait 1.5");
+        // The restarted menu (a second tile press), stats (every world finished) and level report
+        // once, not also through the objects of the first start.
+        string settings = game.Do("click Tile 1\nwait 1.5\nclick Tile 2\nwait 1.5");
         Assert.Contains("ui_select_options", settings);
         Assert.DoesNotContain("ui_swipe_belly", settings);
         Assert.Single(Regex.Matches(game.Do("click Play\nwait 2\nclick LevelButton 4\nclick LevelButton 4\nwait 4"), "levelStart 1-1"));

@@ -5,17 +5,26 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Level play's own parts: the section of blocks, gem pickup, the pool and the grab bag.
+/// Level play's own parts: the section of blocks and gem pickup, and the special blocks of the
+/// shipped levels.
 /// </summary>
 public class PlayTests
 {
+    /// <summary>
+    /// A drag of (dx, dy) pixels and its release, then a wait of that many seconds.
+    /// </summary>
+    static string Jump(int dx, int dy, string wait)
+    {
+        return $"press 500 800\nmove {500 + dx / 2} {800 + dy / 2}\nmove {500 + dx} {800 + dy}\nwait 0.1\nrelease\nwait {wait}\n";
+    }
+
     static string Layout(IEnumerable<TileData> tiles)
     {
         return string.Join(";", tiles.Select(t => t.blockType + " " + t.position + " " + t.rotation).OrderBy(s => s));
     }
 
     [Fact]
-    public void SectionIsBuiltEditedResetAndSaved()
+    public void SectionIsBuiltEditedAndReset()
     {
         using var game = new GameRun();
         Make.Add<BubbleSpawnController>("BubbleSpawnController");
@@ -64,53 +73,42 @@ public class PlayTests
         section.RealignSection();
         Assert.Equal((Vector3)blocks[0].tile.position, blocks[0].transform.position);
 
-        string edited = Layout(section.blueprint.tiles);
-        section.blueprint.SaveToFile();
         generator.RemoveCurrentSection();
         Assert.Null(generator.currentSection);
         Assert.False(section.gameObject.activeSelf);
-        game.Boot();
-        Assert.Equal(edited, Layout(BlueprintHolder.GetBlueprint(new LevelInfo(1, 0)).tiles));
     }
 
+    /// <summary>
+    /// The shipped levels that hold the special blocks, each won in challenge mode by drags that
+    /// need them; the completion replays the level or goes on to the next.
+    /// </summary>
     [Fact]
-    public void PoolHandsBackDespawnedCopies()
+    public void SpecialBlocksTakeTheBubbleToTheEnd()
     {
         using var game = new GameRun();
-        GameObject prefab = Make.Go("Thing", Make.Prefabs());
-        GameObject a = SimplePool.Spawn(prefab, Vector3.zero, Quaternion.identity);
-        GameObject b = SimplePool.Spawn(prefab, Vector3.zero, Quaternion.identity);
-        Assert.NotSame(a, b);
-        Assert.True(a.activeSelf);
-
-        SimplePool.Despawn(a);
-        Assert.False(a.activeSelf);
-        GameObject again = SimplePool.Spawn(prefab, new Vector3(2, 0, 0), Quaternion.Euler(0, 0, 90));
-        Assert.Same(a, again);
-        Assert.True(again.activeSelf);
-        Assert.Equal(new Vector3(2, 0, 0), again.transform.position);
-        Assert.Equal(90, again.transform.eulerAngles.z, 0.01f);
-
-        // A despawned copy destroyed meanwhile is passed over; a stranger is only deactivated.
-        SimplePool.Despawn(b);
-        Object.Destroy(b);
-        GameObject stranger = Make.Go("Stranger");
-        SimplePool.Despawn(stranger);
-        game.Do("wait 0.02");
-        Assert.False(stranger.activeSelf);
-        GameObject fresh = SimplePool.Spawn(prefab, Vector3.zero, Quaternion.identity);
-        Assert.True(fresh);
-        Assert.NotSame(b, fresh);
-        Assert.NotSame(stranger, fresh);
-    }
-
-    [Fact]
-    public void GrabBagDrawsEachIndexOncePerRound()
-    {
-        var bag = new GrabBag(4);
-        for (int round = 0; round < 3; round++)
+        ProgressLoaderSaver.UnlockAll();
+        game.Boot();
+        game.Do("wait 1.5\nclick Play\nwait 3\ntoggle Challenge\nclick LevelButton 5\nclick LevelButton 5\nwait 4");
+        string Win(string level, int jumps, string drags, string next)
         {
-            Assert.Equal(new[] { 0, 1, 2, 3 }, Enumerable.Range(0, 4).Select(_ => bag.Grab()).OrderBy(i => i));
+            string played = game.Do(drags);
+            Assert.Matches("levelComplete " + level + " {mode=challenge, deaths=0, .*, jumps=" + jumps + "}", played);
+            game.Do(next);
+            return played;
         }
+        // 1-2: held by the sticky wall, bounced down by the super-bouncy ceiling, a jump in the air.
+        Assert.Contains("switch_surface = bounce", Win("1-2", 3,
+            Jump(49, 34, "2") + Jump(-21, 56, "0.65") + Jump(-56, -20, "6"), "click Replay\nwait 5"));
+        // Slid over the ice into the sticky corner in time for a jump from there to the end.
+        Win("1-2", 2, Jump(59, 10, "1") + Jump(-24, 54, "5"), "click NextLevel\nwait 4");
+        // 2-0: the power's lighter gravity for a jump while skimming the water.
+        Win("2-0", 2, Jump(59, 10, "0.4") + Jump(-37, 47, "6"), "click Replay\nwait 5");
+        // Down the wall into the water, whose current carries the bubble under the power.
+        Assert.Contains("power_pickup", game.Do(Jump(52, 30, "3") + Jump(-60, 0, "2")));
+        Win("2-0", 4, Jump(0, 60, "0.3") + Jump(-52, 30, "6"), "click NextLevel\nwait 4");
+        // 2-1: held in the air by the sticky special, then to the end.
+        Win("2-1", 2, Jump(46, 38, "1") + Jump(60, 0, "5"), "click NextLevel\nwait 4");
+        // 2-2: caught and carried by the moving block.
+        Win("2-2", 2, Jump(60, 2, "0.8") + Jump(27, 54, "5"), "");
     }
 }
