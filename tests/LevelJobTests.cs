@@ -158,7 +158,7 @@ public class LevelJobTests
         Assert.True(best > 0);
         Assert.Contains("Image Gem2 sprite GemMissing\n", won);
         Assert.Contains("Image Gem3 sprite GemCaptured\n", won);
-        Assert.True(GameObject.Find("Challenge3").GetComponent<Image>().enabled);
+        Assert.True(GameRun.Find("Challenge3").GetComponent<Image>().enabled);
 
         // A slower second run: the panel shows it against the kept best.
         string again = game.Do("click Replay\nwait 5\n" + Win10 + "\nshow");

@@ -43,7 +43,7 @@ public class MenuJobTests
         void Page(string commands, int page, string screen, string sound)
         {
             string printed = game.Do(commands);
-            pages ??= Object.FindObjectsOfType<SwipeMenus>()[0];
+            pages ??= (SwipeMenus)Object.FindObjectsOfType(typeof(SwipeMenus))[0];
             Assert.Equal(-page, pages.transitionPosition, 0.01f);
             Assert.Contains("[sound] event ui_pop_up", printed);
             Assert.Contains("[analytics] screenVisit " + screen, printed);
@@ -88,6 +88,9 @@ public class MenuJobTests
         Assert.Contains("Slider MusicSlider 40\n", shown);
         Assert.Contains("Toggle Invert on\n", shown);
         Assert.Equal(1f, ProgressLoaderSaver.GetTotalProgress());
+        // Inverted, a drag to the left aims right.
+        game.Do("click Play\nwait 3\nclick LevelButton 4\nclick LevelButton 4\nwait 4\npress 500 800\nmove 440 800");
+        Assert.True(ShotManager.instance.currentDirection.x > 0);
     }
 
     [Fact]
@@ -125,7 +128,7 @@ public class MenuJobTests
         Assert.Contains("[analytics] screenVisit credits", printed);
         Assert.Contains("[sound] event ui_select_credits", printed);
         Assert.Contains("Text CreditsText \"Made by a small team. Thanks for playing!\"", printed);
-        Transform text = GameObject.Find("CreditsText").transform;
+        Transform text = GameRun.Find("CreditsText").transform;
         Assert.Equal(Vector3.one, text.localScale);
 
         game.Do("click Tile 4\nwait 1.5");
@@ -154,7 +157,7 @@ public class MenuJobTests
     public void DeveloperBindingsHideZoomFollowAndRestart()
     {
         using var game = new GameRun();
-        ProgressLoaderSaver.CompleteLevel(new LevelInfo(1, 0), new LevelStats(true), false);
+        ProgressLoaderSaver.UnlockAll();
         game.Boot();
         game.Do("wait 1.5\ntoggle HideUI\nslide Zoom 15");
         Assert.True(DeveloperMode.hideUI);
@@ -181,8 +184,9 @@ public class MenuJobTests
         Assert.Contains("Toggle FollowBubble off\n", restarted);
         Assert.Equal(10f, Camera.main.orthographicSize);
 
-        // The restarted menu and level report once, not also through the objects of the first start.
-        string settings = game.Do("click Tile 1\nwait 1.5");
+        // The restarted menu (a second tile press), stats (every world finished) and level report
+        // once, not also through the objects of the first start.
+        string settings = game.Do("click Tile 1\nwait 1.5\nclick Tile 2\nwait 1.5");
         Assert.Contains("ui_select_options", settings);
         Assert.DoesNotContain("ui_swipe_belly", settings);
         Assert.Single(Regex.Matches(game.Do("click Play\nwait 2\nclick LevelButton 4\nclick LevelButton 4\nwait 4"), "levelStart 1-1"));
