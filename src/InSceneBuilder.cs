@@ -65,6 +65,11 @@ public class InSceneBuilder : InScene
   {
     SetTesting(!_isTesting);
   }
+  void OnDestroy()
+  {
+    Bubble.OnDie -= HandleDie;
+    WinZone.OnWinLevel -= ToggleTesting;
+  }
   void HandleDie()
   {
     BubbleSpawnController.instance.ScheduleRespawn();

@@ -184,11 +184,12 @@ public class MenuJobTests
         Assert.Contains("Toggle FollowBubble off\n", restarted);
         Assert.Equal(10f, Camera.main.orthographicSize);
 
-        // The restarted menu (a second tile press), stats (every world finished) and level report
-        // once, not also through the objects of the first start.
+        // The restarted menu (a second tile press), stats (every world finished), level and respawn
+        // report once, not also through the objects of the first start and its test play.
         string settings = game.Do("click Tile 1\nwait 1.5\nclick Tile 2\nwait 1.5");
         Assert.Contains("ui_select_options", settings);
         Assert.DoesNotContain("ui_swipe_belly", settings);
         Assert.Single(Regex.Matches(game.Do("click Play\nwait 2\nclick LevelButton 4\nclick LevelButton 4\nwait 4"), "levelStart 1-1"));
+        Assert.Single(Regex.Matches(game.Do("press 400 700\nmove 385 730\nmove 370 760\nwait 0.1\nrelease\nwait 5"), "bub_spawn"));
     }
 }
