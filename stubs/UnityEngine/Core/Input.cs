@@ -57,7 +57,6 @@ namespace UnityEngine
                 _keys.Remove(key);
         }
 
-
         internal static void BeginFrame()
         {
             for (int i = 0; i < 3; i++)
