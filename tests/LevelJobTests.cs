@@ -16,7 +16,7 @@ public class LevelJobTests
     const string Win10OneGem = "press 500 800\nmove 517 818\nmove 534 836\nwait 0.1\nrelease\nwait 6\nshow";
     const string Win11 = "press 500 800\nmove 513 827\nmove 527 854\nwait 0.1\nrelease\nwait 6";
     // Up-left into the wall of 1-1: the bubble slides down it and falls onto the spikes.
-    const string Fall11 = "press 400 700\nmove 385 730\nmove 370 760\nwait 0.1\nrelease\nwait 5";
+    internal const string Fall11 = "press 400 700\nmove 385 730\nmove 370 760\nwait 0.1\nrelease\nwait 5";
 
     static string Current => SceneBehaviour.current.mySceneSO.buildName;
 

@@ -190,6 +190,6 @@ public class MenuJobTests
         Assert.Contains("ui_select_options", settings);
         Assert.DoesNotContain("ui_swipe_belly", settings);
         Assert.Single(Regex.Matches(game.Do("click Play\nwait 2\nclick LevelButton 4\nclick LevelButton 4\nwait 4"), "levelStart 1-1"));
-        Assert.Single(Regex.Matches(game.Do("press 400 700\nmove 385 730\nmove 370 760\nwait 0.1\nrelease\nwait 5"), "bub_spawn"));
+        Assert.Single(Regex.Matches(game.Do(LevelJobTests.Fall11), "bub_spawn"));
     }
 }
