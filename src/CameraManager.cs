@@ -114,6 +114,7 @@ public class CameraManager : MonoBehaviour
 			texture.Apply();
 
 			byte[] bytes = texture.EncodeToPNG();
+			Destroy(texture);
 			File.WriteAllBytes(_screenshotFilePath, bytes);
 
 			_screenshotOrdered = false;

@@ -9,6 +9,11 @@ public class MyLocalizationManager : MonoBehaviour, ILocalizationParamsManager
 		LocalizationManager.LocalizeAll(true);
 	}
 
+	void OnDestroy()
+	{
+		LocalizationManager.ParamManagers.Remove(this);
+	}
+
   public virtual string GetParameterValue(string ParamName)
   {
     // Level numbers are zero-based internally and shown to players from 1.

@@ -8,6 +8,11 @@ public class SetInitialCurrentLevel : MonoBehaviour
 		SceneLoader.OnBeforeOtherScenesLoaded += HandleBeforeOtherScenesLoaded;
 	}
 
+	void OnDestroy()
+	{
+		SceneLoader.OnBeforeOtherScenesLoaded -= HandleBeforeOtherScenesLoaded;
+	}
+
   void HandleBeforeOtherScenesLoaded(int scenesLoaded)
   {
     // The saved level is applied only on the first load, so later loads keep the chosen level.

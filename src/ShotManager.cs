@@ -119,7 +119,7 @@ public class ShotManager : MonoBehaviour
             // In controller mode the start point is parked far off-screen; direction then comes
             // from the stick, not from this position.
             inputStartPosition = _controllerMode ? -1000 * Vector2.one : touchInputHandler.touchPosition;
-            _lastFramePosition = inputStartPosition;
+            _lastFramePosition = Vector2.zero;
             
             UpdateInteraction();
 
@@ -172,8 +172,8 @@ public class ShotManager : MonoBehaviour
             {
                 successfulJump = Bubble.instance.Jump(_currentDirectionNormalized * magnitude);
                 normalJumps--;
-                // Fires after every normal jump taken here, not only when the count reaches zero.
-                OnUseAllShots?.Invoke();
+                if (normalJumps == 0)
+                    OnUseAllShots?.Invoke();
             }
 
             Trajectory.instance.StopRender(successfulJump);

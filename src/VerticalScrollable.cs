@@ -127,7 +127,7 @@ public class VerticalScrollable : MonoBehaviour
         // Scrolls in proportion to the level's share of the world, clamped to the scrollable
         // range.
         float p = levelInfo.levelNum / (float)BlueprintHolder.levelCount[levelInfo.worldNum] * rectTransform.sizeDelta.y;
-        p = Mathf.Clamp(p, 0, rectTransform.sizeDelta.y - viewport.rect.height);
+        p = Mathf.Clamp(p, 0, Mathf.Max(0, rectTransform.sizeDelta.y - viewport.rect.height));
         rectTransform.DOAnchorPosY(p,0.5f);
     }
 
