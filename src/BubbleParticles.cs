@@ -22,6 +22,7 @@ public class BubbleParticles : ParticleManager {
   }
 
   public void Emit (int count, Vector2 position) {
+    _main.startSpeed = _orgSpeedCurve;
     _shape.arc = 360;
     _shape.rotation = Vector3.zero;
     base.Emit (count, position);

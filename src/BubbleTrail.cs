@@ -45,6 +45,17 @@ public class BubbleTrail : MonoBehaviour {
     ShotManager.OnRegainShots += HandleRegainShots;
   }
 
+  void OnDestroy () {
+    Bubble.OnStartShot -= HandleStartShot;
+    Bubble.OnHitWall -= HandleHitWall;
+    Bubble.OnEndAir -= HandleEndAir;
+    Bubble.OnAfterMove -= HandleMove;
+    Bubble.OnBounce -= HandleBounce;
+    Bubble.OnHideAway -= ResetMe;
+    Bubble.OnCorner -= HandleCorner;
+    ShotManager.OnRegainShots -= HandleRegainShots;
+  }
+
   void HandleStartShot (Vector2 hit) {
     ResetMe ();
   }

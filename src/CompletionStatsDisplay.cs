@@ -50,6 +50,11 @@ public class CompletionStatsDisplay : MonoBehaviour
         nextLevelButton.interactable = CurrentLevel.CheckNextLevel();
     }
 
+    private void OnDisable()
+    {
+        pauseAnimation.OnAppeared -= DoStats;
+    }
+
     private void DoStats()
     {
         StartCoroutine(DoStatsCr());

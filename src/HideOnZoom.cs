@@ -14,9 +14,13 @@ public class HideOnZoom : MonoBehaviour {
 		_canvasGroup = GetComponent<CanvasGroup>();
 		_canvasGroup.alpha = 0;
 
-		// Subscribed in Awake and never removed, so the developer hide toggle still reaches this
-		// object while it is disabled.
+		// Subscribed in Awake and removed only on destroy, so the developer hide toggle still
+		// reaches this object while it is disabled.
 		DeveloperMode.OnHideUI += HandleHideUi;
+	}
+
+	void OnDestroy() {
+		DeveloperMode.OnHideUI -= HandleHideUi;
 	}
 
 	void OnEnable() {
@@ -29,6 +33,7 @@ public class HideOnZoom : MonoBehaviour {
 		Bubble.OnSpawn -= FadeIn;
 
 		// Starts hidden again on the next enable, whatever fade was running.
+		_canvasGroup.DOKill();
 		_canvasGroup.alpha = 0;
 	}
 

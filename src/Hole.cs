@@ -46,6 +46,8 @@ public class Hole : MonoBehaviour
 
     public IEnumerator ZoomIn()
     {
+        // A hide still pending from the last zoom out would cut this zoom in short.
+        StopAllCoroutines();
         transform.position = BubbleSpawnController.instance.currentStartPosition.transform.position;
         holeGameObject.SetActive(true);
         overlayGameObject.SetActive(true);

@@ -273,8 +273,8 @@ public class InSceneLevel : InScene {
 
     for (int worldNum = levelInfo.worldNum; worldNum < BlueprintHolder.worldCount; worldNum++) {
 
-      // Each world's loop starts at the inspector level number, not zero.
-      for (int levelNum = levelInfo.levelNum; levelNum < BlueprintHolder.levelCount [worldNum]; levelNum++) {
+      // The inspector's world starts at its level number, later worlds at zero.
+      for (int levelNum = worldNum == levelInfo.worldNum ? levelInfo.levelNum : 0; levelNum < BlueprintHolder.levelCount [worldNum]; levelNum++) {
 
         CurrentLevel.SetLevel (new LevelInfo (worldNum, levelNum));
         tutorialManager.EndTutorial ();

@@ -36,6 +36,10 @@ public class LevelEditor : MonoBehaviour
     SetState(State.block);
     LevelGenerator.OnNewSection += HandleNewSection;
   }
+  void OnDestroy()
+  {
+    LevelGenerator.OnNewSection -= HandleNewSection;
+  }
   void HandleNewSection(LevelSection newSection)
   {
     _section = newSection;

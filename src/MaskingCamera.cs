@@ -49,6 +49,12 @@ public class MaskingCamera : MonoBehaviour
     LevelSection.OnSectionChange += HandleSectionChange;
   }
 
+  void OnDestroy()
+  {
+    LevelSection.OnSectionLoaded -= HandleSectionChange;
+    LevelSection.OnSectionChange -= HandleSectionChange;
+  }
+
   void HandleSectionChange()
   {
     StartCoroutine(SnapCr());

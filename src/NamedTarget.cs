@@ -12,10 +12,10 @@ public class NamedTarget : MonoBehaviour
     private void Awake()
     {
         // The first object registered under a name wins, and later duplicates are ignored. The
-        // static dictionary outlives scenes.
-        if (!namedTargets.ContainsKey(myName))
+        // static dictionary outlives scenes, so an entry destroyed with its scene is replaced.
+        if (!namedTargets.TryGetValue(myName, out NamedTarget registered) || !registered)
         {
-            namedTargets.Add(myName, this);
+            namedTargets[myName] = this;
         }
     }
 }

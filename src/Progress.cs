@@ -58,8 +58,7 @@ public class Progress : MonoBehaviour
 
     private void HandleComicProgressionReady()
     {
-        Clear();
-        SetState(State.none);
+        MakeLevelProgressionDots();
     }
 
     private void MakeLevelProgressionDots()

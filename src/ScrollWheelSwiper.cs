@@ -58,7 +58,7 @@ public class ScrollWheelSwiper : MonoBehaviour, IInitializePotentialDragHandler,
 		}
 		else if (Input.GetKeyDown(KeyCode.LeftArrow))
 		{
-			rectTransform.eulerAngles += Vector3.forward * placement;
+			rectTransform.eulerAngles -= Vector3.forward * placement;
 			if (_state == State.relaxed) SetState(State.inMotion);
 			_letGoVelocity = -speedForSwitch;
 		}

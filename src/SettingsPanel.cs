@@ -25,10 +25,8 @@ public class SettingsPanel : MonoBehaviour {
         musicSlider.value = PlayerPrefs.GetFloat ("music", 100f);
         effectsSlider.value = PlayerPrefs.GetFloat ("effects", 100f);
 
-        // These anonymous slider listeners are not removed in OnDisable, so each enable adds
-        // another copy.
-        musicSlider.onValueChanged.AddListener (delegate(float a) { HandleChangeMusic(); });
-        effectsSlider.onValueChanged.AddListener (delegate(float a) { HandleChangeEffects(); });
+        musicSlider.onValueChanged.AddListener (HandleChangeMusic);
+        effectsSlider.onValueChanged.AddListener (HandleChangeEffects);
 
         musicButton.onClick.AddListener (HandleMusicButton);
         effectsButton.onClick.AddListener (HandleEffectsButton);
@@ -45,18 +43,20 @@ public class SettingsPanel : MonoBehaviour {
     }
 
     void OnDisable () {
+        musicSlider.onValueChanged.RemoveListener (HandleChangeMusic);
+        effectsSlider.onValueChanged.RemoveListener (HandleChangeEffects);
         musicButton.onClick.RemoveListener (HandleMusicButton);
         effectsButton.onClick.RemoveListener (HandleEffectsButton);
         invertToggle.onValueChanged.RemoveListener (HandleInvertToggle);
     }
 
-    void HandleChangeMusic () {
+    void HandleChangeMusic (float a) {
         PlayerPrefs.SetFloat ("music", musicSlider.value);
 
         Audio.Rtpc ("rtpc_options_vol_music", musicSlider.value);
     }
 
-    void HandleChangeEffects () {
+    void HandleChangeEffects (float a) {
         PlayerPrefs.SetFloat ("effects", effectsSlider.value);
 
         Audio.Rtpc ("rtpc_options_vol_sfx", effectsSlider.value);

@@ -47,8 +47,8 @@ public class StatsScroll : MonoBehaviour, IInitializePotentialDragHandler, IBegi
 					var newY = Mathf.Clamp(Mathf.Round((content.anchoredPosition.y / yIntervals) + (_deltay *Time.deltaTime * speedFactor)), currentY/yIntervals - 1, currentY/yIntervals+1) * yIntervals;
 					// Kept between the negative content height and zero.
 					newY = Mathf.Clamp(newY, -content.sizeDelta.y, 0);
-					// x takes the vertical value and y the current anchored y.
-					_targetPosition = new Vector2(newY, content.anchoredPosition.y);
+					// x stays where it is and y takes the new step.
+					_targetPosition = new Vector2(content.anchoredPosition.x, newY);
 				}
 
 				break;
@@ -81,9 +81,8 @@ public class StatsScroll : MonoBehaviour, IInitializePotentialDragHandler, IBegi
 		// Keeps the largest vertical delta in this gesture; it is never reset in this class.
 		if(Mathf.Abs(eventData.delta.y) > Mathf.Abs(_deltay)) _deltay = eventData.delta.y;
 		if (_state != State.dragging || !_isVerticalSwipe) return;
-		// Moves x even on a vertical swipe; dividing by lossyScale turns screen pixels into local
-		// units.
-		content.anchoredPosition += Vector2.right * eventData.delta.x / transform.lossyScale.x;
+		// Moves y on a vertical swipe; dividing by lossyScale turns screen pixels into local units.
+		content.anchoredPosition += Vector2.up * eventData.delta.y / transform.lossyScale.y;
 	}
 
 	public void OnEndDrag(PointerEventData eventData)

@@ -28,7 +28,7 @@ public class TouchInputHandler : MonoBehaviour, IPointerDownHandler, IPointerUpH
     {
         // Only the mouse left button or first touch is tracked, so extra fingers do not restart or
         // end a swipe.
-        if (eventData.pointerId <= 0)
+        if (eventData.pointerId == -1 || eventData.pointerId == 0)
         {
             pointerID = eventData.pointerId;
             touchState = TouchState.down;
@@ -37,7 +37,7 @@ public class TouchInputHandler : MonoBehaviour, IPointerDownHandler, IPointerUpH
 
     public void OnPointerUp(PointerEventData eventData)
     {
-        if (eventData.pointerId <= 0)
+        if (eventData.pointerId == -1 || eventData.pointerId == 0)
             touchState = TouchState.up;
     }
 

@@ -252,14 +252,14 @@ public class Trajectory : MonoBehaviour
             else
                 _material.color = inactiveColor;
             // Draws only the points up to where the loop stopped.
-            _lineRenderer.positionCount = i + 1;
+            _lineRenderer.positionCount = Mathf.Min(i + 1, vertexCount);
             _lineRenderer.SetPositions(positions);
             return shotInfo;
         }
         else
         {
             _material.color = inactiveColor;
-            _lineRenderer.positionCount = i + 1;
+            _lineRenderer.positionCount = Mathf.Min(i + 1, vertexCount);
             _lineRenderer.SetPositions(positions);
             shadowBirdie.position = 100 * Vector3.one;
             return shotInfo;

@@ -80,7 +80,8 @@ public class TransitionCanvas : MonoBehaviour
             isFading = true;
             // SetUpdate(true) runs the fade on unscaled time, so it completes even when timeScale
             // is zero. isActive already equals isActivate here, so activating uses
-            // transitionInTime.
+            // transitionInTime. A fade still running is killed, so the latest request ends last.
+            fadeCanvas.DOKill();
             yield return fadeCanvas.DOFade(isActivate ? 1 : 0, isActive ? transitionInTime : transitionOutTime).SetUpdate(true).WaitForCompletion();
             
             

@@ -57,6 +57,8 @@ public class TravelAlongEdges : MonoBehaviour
         _simulate = true;
         _hasHitFirstWall = false;
         _isLerping = false;
+        // A corner rotation stopped above would leave it off.
+        disableOnCorner.enabled = true;
         _startDirection = Vector2.zero;
         
         // Points the crawler at the first wall within 1 unit, checked right, left, up, then down.

@@ -58,7 +58,9 @@ public class TutorialManager : MonoBehaviour
         // With no tutorial running, this does nothing.
         if (_currentLevelTutorial)
         {
-            // Messages are closed before the tutorial object is destroyed.
+            // A start still waiting for the zoom is stopped. Messages are closed before the
+            // tutorial object is destroyed.
+            StopAllCoroutines();
             ClearMessages();
             _currentLevelTutorial.EndTutorial();
             _currentLevelTutorial = null;

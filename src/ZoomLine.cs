@@ -28,6 +28,13 @@ public class ZoomLine : MonoBehaviour
 	[Header("References")]
 	public Image image;
 
+	private Color _startColor;
+
+	void Awake()
+	{
+		_startColor = image.color;
+	}
+
 	void OnEnable()
 	{
 		StartCoroutine(AnimateCr());
@@ -35,7 +42,9 @@ public class ZoomLine : MonoBehaviour
 
 	IEnumerator AnimateCr()
 	{
-		// Zero scale hides the line for the frame before it is reparented and rotated.
+		// Zero scale hides the line for the frame before it is reparented and rotated; a pooled
+		// line gets back the alpha its last fade took away.
+		image.color = _startColor;
 		transform.localScale = new Vector3(0f, 0f, transform.localScale.z);
 		
 		yield return null;

@@ -81,8 +81,13 @@ public class LevelJobTests
         Assert.Contains("Text InfoLevel \"2\"\n", second);
         Assert.DoesNotContain("Toggle Challenge", second);
         Assert.Equal("LevelSelect", Current);
+        // The zoom lines of this second transition come from the pool, seen again before they fade.
+        game.Do("click LevelButton 4\nwait 0.1");
+        ZoomLine[] lines = (ZoomLine[])Object.FindObjectsOfType(typeof(ZoomLine));
+        Assert.NotEmpty(lines);
+        Assert.All(lines, line => Assert.Equal(1, line.image.color.a));
         // A level not yet completed is played in story mode.
-        Assert.Contains("[analytics] levelStart 1-1 {mode=story}", game.Do("click LevelButton 4\nwait 4"));
+        Assert.Contains("[analytics] levelStart 1-1 {mode=story}", game.Do("wait 4"));
         Assert.Equal("Base", Current);
     }
 

@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using LevelStats = LevelProgress.LevelStats;
 using UnityEngine;
@@ -191,5 +193,13 @@ public class MenuJobTests
         Assert.DoesNotContain("ui_swipe_belly", settings);
         Assert.Single(Regex.Matches(game.Do("click Play\nwait 2\nclick LevelButton 4\nclick LevelButton 4\nwait 4"), "levelStart 1-1"));
         Assert.Single(Regex.Matches(game.Do(LevelJobTests.Fall11), "bub_spawn"));
+
+        // Nor do the destroyed objects of the scenes left and of the first start stay on the
+        // game's static events.
+        var stale = typeof(SceneLoader).Assembly.GetTypes().Where(type => !type.ContainsGenericParameters)
+            .SelectMany(type => type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            .Select(field => field.GetValue(null)).OfType<System.Delegate>().SelectMany(e => e.GetInvocationList())
+            .Where(handler => handler.Target is Object target && !target).Select(handler => handler.Method.Name);
+        Assert.Empty(stale);
     }
 }

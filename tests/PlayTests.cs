@@ -88,7 +88,11 @@ public class PlayTests
         using var game = new GameRun();
         ProgressLoaderSaver.UnlockAll();
         game.Boot();
-        game.Do("wait 1.5\nclick Play\nwait 3\ntoggle Challenge\nclick LevelButton 5\nclick LevelButton 5\nwait 4");
+        game.Do("wait 1.5\nclick Play\nwait 3\nclick LevelButton 8\nclick LevelButton 8\nwait 4");
+        // 2-2's crawler is turning a corner when the spawn resets the section: its face, off for
+        // the turn, is on again.
+        Assert.True(((TravelAlongEdges)Object.FindObjectsOfType(typeof(TravelAlongEdges))[0]).disableOnCorner.enabled);
+        game.Do("click PauseButton\nwait 1\nclick PauseMenu\nwait 3\ntoggle Challenge\nclick LevelButton 5\nclick LevelButton 5\nwait 4");
         string Win(string level, int jumps, string drags, string next)
         {
             string played = game.Do(drags);

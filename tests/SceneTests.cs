@@ -89,4 +89,19 @@ public class SceneTests
         Assert.True(GameRun.Find("MenuCanvas"));
         Assert.False(SceneLoader.instance.isWorking);
     }
+
+    [Fact]
+    public void AFadeOutDuringALongerFadeInEndsUncovered()
+    {
+        using var game = new GameRun();
+        game.Do("wait 1.5");
+        TransitionCanvas transition = TransitionCanvas.instance;
+        transition.transitionInTime = 1;
+        transition.ActivateTransition(true);
+        game.Do("wait 0.1");
+        transition.ActivateTransition(false);
+        game.Do("wait 1.5");
+        Assert.Equal(0, transition.fadeCanvas.alpha);
+        Assert.False(transition.GetComponent<Canvas>().enabled);
+    }
 }
